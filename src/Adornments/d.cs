@@ -1,0 +1,165 @@
+using System;
+using System.Globalization;
+using System.Drawing;
+using System.Drawing.Imaging;
+
+namespace DravoTec.NetIEClient.Adornments
+{
+	/// <summary>
+	/// Stock border and mask images for one variant, plus their frame rectangles; black in the mask
+	/// becomes transparent.
+	/// </summary>
+	internal sealed class BorderImageSet
+	{
+		internal Bitmap Border, Mask;
+		internal Rectangle[] Regions;
+
+		public BorderImageSet (IImageLoader arg1, string arg2)
+		{
+			Border = (Bitmap) arg1.GetImage (String.Format ("ImgBorder{0}.bmp", arg2));
+
+			Mask = (Bitmap) arg1.GetImage (String.Format ("ImgMask{0}.bmp", arg2));
+			Mask.MakeTransparent (Color.Black);
+
+			Regions = SpriteSheet.ReadFrames (arg1);
+		}
+	}
+
+	internal struct BitmapFrame
+	{
+		internal Rectangle Bounds;
+		internal Bitmap Image;
+
+		public BitmapFrame (Rectangle arg1, Bitmap arg2)
+		{
+			Bounds = arg1;
+			Image = arg2;
+		}
+	}
+	
+	internal sealed class BorderPainter : PainterBase, IDisposable
+	{
+		internal SpriteSheet NormalSprite, MaskSprite;
+		private static BorderImageSet roundStock, squareStock;
+
+		/// <summary>
+		/// arg3 supplies the description and images; arg4 and arg5 name the entry.
+		/// </summary>
+		public BorderPainter (IImageLoader arg1, IImageLoader arg2, IImageLoader arg3, string arg4, string arg5, Bitmap arg6) : base ()
+		{
+			CultureInfo ci = CultureInfo.InvariantCulture;
+
+			Load (arg3, arg4, arg5);
+
+			if ((this.Flags & PainterFlags.InternalRectObj) != 0)
+			{
+				// Built-in rectangle borders get the same added flag bits as stock image borders.
+				this.Flags |= (PainterFlags) 0x3000000;
+			}
+			else if ((this.Flags & (PainterFlags) 0x50) != 0)
+			{
+				BorderImageSet img;
+
+				// Stock images are reloaded on every construction of a painter that uses them.
+				LoadStockImages ();
+
+				this.Flags |= (PainterFlags) 0x3000000;
+
+				if ((this.Flags & PainterFlags.RoundedRectStock) != 0)
+					img = roundStock;
+				else
+					img = squareStock;
+
+				// Stock frames are appended after the custom frames starting at index 15; the mask
+				// sheet takes the mask image.
+				this.NormalSprite.Apply (img, false);
+				this.MaskSprite.Apply (img, true);
+			}
+
+			if ((this.Flags & PainterFlags.ExtractBitmaps) != 0)
+			{
+				// Extracts frames 11 through 25 into standalone bitmaps and skips edge stretching.
+				for (int i = (int) DrawOption.Option11; i < 26; i++)
+				{
+					this.NormalSprite.BuildImage ((DrawOption) i, false);
+					this.MaskSprite.BuildImage ((DrawOption) i, false);
+				}
+
+				return;
+			}
+
+			// Each padded side gets its edge piece tiled into a longer strip.
+			if (Padding.Left != 0)
+				StretchEdge (DrawOption.Option41);
+			if (Padding.Right != 0)
+				StretchEdge (DrawOption.Option42);
+			if (Padding.Top != 0)
+				StretchEdge (DrawOption.Option39);
+			if (Padding.Bottom != 0)
+				StretchEdge (DrawOption.Option44);
+		}
+
+		private void StretchEdge (DrawOption arg1)
+		{
+			NormalSprite.BuildImage (arg1, true);
+			// The mask is stretched only when MaskScale is set; otherwise it keeps the original
+			// frame.
+			if ((Flags & PainterFlags.MaskScale) != 0)
+				MaskSprite.BuildImage (arg1, true);
+		}
+
+		protected override void LoadImages (IImageLoader arg1)
+		{
+			Bitmap imgBorder = (Bitmap)arg1.GetImage ("ImgBorder.bmp");
+			Bitmap imgMask = (Bitmap)arg1.GetImage ("ImgMask.bmp");
+			imgMask.MakeTransparent (Color.Black);
+
+			// A sheet without a frame list becomes an empty sheet; the mask then reuses a copy of
+			// the normal frames.
+			NormalSprite = SpriteSheet.LoadSprite (arg1, imgBorder);
+
+			if (NormalSprite == null)
+				NormalSprite = new SpriteSheet ();
+
+			MaskSprite = SpriteSheet.LoadSprite (arg1, imgMask);
+
+			if (MaskSprite == null)
+				MaskSprite = new SpriteSheet (NormalSprite, imgMask);
+		}
+
+		private static void LoadStockImages ()
+		{
+			IImageLoader f = new ResourceFileReader ("Res.", "Stock");
+
+			if (f.Contains ("Stock.txt"))
+			{
+				roundStock = new BorderImageSet (f, "Round");
+				squareStock = new BorderImageSet (f, "Square");
+				f.Reset ();
+			}
+
+			f.Dispose ();
+		}
+
+		public override void Dispose ()
+		{
+		}
+
+		void IDisposable.Dispose ()
+		{
+			this.Dispose ();
+		}
+
+		public override BorderPainterBase CreateRenderer ()
+		{
+			BorderImagePainter renderer = new BorderImagePainter (this);
+
+			// An explicit color from the description overrides the renderer's base color; a
+			// role-only entry leaves it unchanged.
+			if (!this.SolidColor.IsEmpty)
+				((BorderPainterBase) renderer).BaseColor = this.SolidColor;
+
+			return renderer;
+		}
+	}
+}
