@@ -81,6 +81,9 @@ namespace DravoTec.NetIEClient.Adornments {
     }
 
     public void Draw(Graphics g, Rectangle r, Color clrExternal) {
+      Brush brush = new SolidBrush(color.IsEmpty ? clrExternal : color);
+      g.FillRectangle(brush, r);
+      brush.Dispose();
     }
 
     void IAdornment.RecalcLayout(AdornmentItem item, ref Rectangle rectParam, ref Rectangle rect,

@@ -119,7 +119,16 @@ namespace DravoTec.NetIEClient.Adornments {
       DescriptionValue = Description(s);
     }
 
+    /// <summary>
+    /// Reads each description element of the library's Descriptions.xml, keyed by its key
+    /// attribute.
+    /// </summary>
     void Init() {
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      doc.Load(typeof(EldevexDescriptionAttribute).Assembly.GetManifestResourceStream(
+        AdornmentUtilities.GetQualifiedResourceName("Descriptions.xml")));
+      foreach (System.Xml.XmlElement e in doc.GetElementsByTagName("description"))
+        Dictionary[e.GetAttribute("key")] = e.InnerText;
     }
 
     /// <summary>

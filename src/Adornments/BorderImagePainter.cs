@@ -273,7 +273,7 @@ namespace DravoTec.NetIEClient.Adornments
             Size v6;
             // The normal layer supplies sizes unless it is empty, in which case the mask layer
             // does.
-            if (this.firstLayer.IsEmpty())
+            if (this.firstLayer.IsEmpty)
             {
                 v = this.secondLayer;
             }
@@ -281,9 +281,10 @@ namespace DravoTec.NetIEClient.Adornments
             {
                 v = this.firstLayer;
             }
-            // A nonzero option measures that frame directly and falls back to the mask frame when
-            // the chosen layer has no image.
-            if (A_0 != 0)
+            // An option with a frame index in its low bits, outside Option10's mask, measures that
+            // frame directly and falls back to the mask frame when the chosen layer has no image;
+            // a bare side bit such as Option01 goes on to the switch.
+            if ((A_0 & ~DrawOption.Option10) != 0)
             {
                 v2 = v.GetFrame(A_0);
                 if (v2.Image == null)

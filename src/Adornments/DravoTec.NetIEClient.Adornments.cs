@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Collections;
 using System.Resources;
 using System.IO;
-using DravoTec.NetIEClient.Base;
 using System.ComponentModel.Design.Serialization;
 
 namespace DravoTec.NetIEClient.Adornments

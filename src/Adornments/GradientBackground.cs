@@ -307,14 +307,14 @@ public class GradientBackground : MarshalByRefObject, IAdornment, IPersistable, 
 		if (!m_rsArea.IsEmpty)
 		{
 			rInt = m_rsArea;						// Interior rectangle for boundary blend
-			if ((pi.paintBar & ChartBar.Border) == 0)
+			if ((pi.paintBar & PaintBar.Border) == 0)
 			{
 				// Without the border bar the stored area is shifted into the coordinates of r, so
 				// the gradient lines up with the area even when the frame is drawn at an offset.
 				rInt.X = m_rsArea.X - (r.X + adi.ptOffset.X);
 				rInt.Y = m_rsArea.Y - (r.Y + adi.ptOffset.Y);
 			}
-			else if ((pi.paintBar & ChartBar.Inside) == 0)
+			else if ((pi.paintBar & PaintBar.Inside) == 0)
 				rInt = r;
 		}
 		else

@@ -430,6 +430,7 @@ namespace DravoTec.NetIEClient.Adornments
 			GraphicsEx gx = new GraphicsEx(g);
 			AdornmentInfo info = new AdornmentInfo();
 			info.clrExternal = clrExternal;
+			info.clrBack = clrExternal;
 
 			PaintInfo pi = new PaintInfo();
 			pi.adornment = this;

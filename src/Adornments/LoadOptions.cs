@@ -7,6 +7,8 @@ namespace DravoTec.NetIEClient.Adornments
   {
     Cache = 1,
     Strict = 2,
-    Quiet = 4
+    Quiet = 4,
+    SkipSuffix = 8,
+    UseDirectory = 16
   }
 }

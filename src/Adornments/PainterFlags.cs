@@ -65,6 +65,11 @@ namespace DravoTec.NetIEClient.Adornments
     /// </summary>
     BorderColor = 0x0800,
 
+    /// <summary>
+    /// The tab element takes the description's colour role
+    /// </summary>
+    TabElement = 0x1000,
+
     // Mask size
     /// <summary>
     /// Any inner rectangle must be defined in 'External' pixdata
