@@ -70,16 +70,25 @@ namespace DravoTec.NetIEClient.Tests
     public void InAHostTheBackgroundIsTheFramesBackgroundColour()
     {
       FrameHost host = new FrameHost();
-      IAdornment ib = new ImageBackground();
-      ib.Host = host;
+      ImageBackground ib = new ImageBackground();
+      ((IAdornment)ib).Host = host;
       using (Canvas c = new Canvas(40, 40))
       {
         c.Info.host = host;
         c.Draw(ib, AdornmentItem.BackgroundImage, Full);
         Assert.Equal(Color.Beige.ToArgb(), c[20, 20].ToArgb());
       }
-      ((ImageBackground)ib).Mode = ImageMode.Tile;
-      Assert.Equal(1, host.DirtyCalls);
+
+      ib.Image = Picture(10, 10, 0, 0);
+      ib.Mode = ImageMode.Center;
+      Assert.Equal(2, host.DirtyCalls);
+      using (Canvas c = new Canvas(40, 40))
+      {
+        c.Info.host = host;
+        c.Draw(ib, AdornmentItem.BackgroundImage, Full);
+        Assert.Equal(Color.Beige.ToArgb(), c[5, 5].ToArgb());
+        Assert.Equal(Color.Red.ToArgb(), c[20, 20].ToArgb());
+      }
     }
 
     [Fact]

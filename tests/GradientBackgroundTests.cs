@@ -15,13 +15,19 @@ namespace DravoTec.NetIEClient.Tests
       return c;
     }
 
-    [Fact]
-    public void DrawPaintsFromColorFromToColorTo()
+    static GradientBackground RedToBlue(GradientType type)
     {
-      GradientBackground gb = new GradientBackground(GradientType.Vertical);
+      GradientBackground gb = new GradientBackground(type);
       gb.ColorFrom = Color.Red;
       gb.ColorTo = Color.Blue;
       gb.EffectArea = 100;
+      return gb;
+    }
+
+    [Fact]
+    public void DrawPaintsFromColorFromToColorTo()
+    {
+      GradientBackground gb = RedToBlue(GradientType.Vertical);
       using (Canvas c = Paint(gb))
       {
         Canvas.Near(Color.Red, c[50, 0]);
@@ -37,10 +43,7 @@ namespace DravoTec.NetIEClient.Tests
     [InlineData(GradientType.Angled, 50, 0, 50, 99)]
     public void EachLinearTypeRunsInItsDirection(GradientType type, int x1, int y1, int x2, int y2)
     {
-      GradientBackground gb = new GradientBackground(type);
-      gb.ColorFrom = Color.Red;
-      gb.ColorTo = Color.Blue;
-      gb.EffectArea = 100;
+      GradientBackground gb = RedToBlue(type);
       gb.Angle = 90;
       using (Canvas c = Paint(gb))
       {
@@ -52,10 +55,7 @@ namespace DravoTec.NetIEClient.Tests
     [Fact]
     public void RadialFillsTheCornersWithColorFromAndTheCentreWithColorTo()
     {
-      GradientBackground gb = new GradientBackground(GradientType.Radial);
-      gb.ColorFrom = Color.Red;
-      gb.ColorTo = Color.Blue;
-      gb.EffectArea = 100;
+      GradientBackground gb = RedToBlue(GradientType.Radial);
       using (Canvas c = Paint(gb))
       {
         Assert.Equal(Color.Red.ToArgb(), c[0, 0].ToArgb());
@@ -87,10 +87,9 @@ namespace DravoTec.NetIEClient.Tests
     [Fact]
     public void TheBlendComesFromEffectAreaOrFromPositionAndFactor()
     {
-      GradientBackground gb = new GradientBackground(GradientType.Vertical);
-      gb.ColorFrom = Color.Red;
-      gb.ColorTo = Color.Blue;
-      // The default effect area of 20 reaches ColorTo at a fifth of the height.
+      GradientBackground gb = RedToBlue(GradientType.Vertical);
+      gb.EffectArea = 20;
+      // An effect area of 20, the default, reaches ColorTo at a fifth of the height.
       using (Canvas c = Paint(gb))
       {
         Canvas.Near(Color.FromArgb(128, 0, 127), c[50, 10], 24);
@@ -113,10 +112,7 @@ namespace DravoTec.NetIEClient.Tests
     [Fact]
     public void TheLaidOutAreaSpansTheGradient()
     {
-      GradientBackground gb = new GradientBackground(GradientType.Vertical);
-      gb.ColorFrom = Color.Red;
-      gb.ColorTo = Color.Blue;
-      gb.EffectArea = 100;
+      GradientBackground gb = RedToBlue(GradientType.Vertical);
       Rectangle r = new Rectangle(0, 0, 100, 100);
       Rectangle area = new Rectangle(0, 0, 100, 200);
       ((IAdornment)gb).RecalcLayout(AdornmentItem.Frame, ref r, ref area, 0);
