@@ -125,6 +125,11 @@ namespace DravoTec.NetIEClient.Tests
         Assert.Equal(Color.Red.ToArgb(), c[39, 39].ToArgb());
       }
 
+      // Watermark cuts the same overhang, so the marker shows faded at the corner.
+      ib.Mode = ImageMode.Watermark;
+      using (Canvas c = Paint(ib, Point.Empty))
+        Canvas.Near(Color.FromArgb(0, 153, 0), c[0, 0], 2);
+
       ib = new ImageBackground(Picture(10, 10, 0, 0));
       ib.Mode = ImageMode.Watermark;
       using (Canvas c = Paint(ib, Point.Empty))

@@ -34,6 +34,9 @@ namespace DravoTec.NetIEClient.Tests
         Canvas.Near(Color.FromArgb(128, 0, 127), c[50, 50]);
         Canvas.Near(Color.Blue, c[50, 99]);
       }
+
+      ((IAdornment)gb).Color = Color.Orchid;
+      Assert.Equal(Color.Orchid, ((IAdornment)gb).Color);
     }
 
     [Theory]

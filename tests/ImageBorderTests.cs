@@ -163,9 +163,12 @@ namespace DravoTec.NetIEClient.Tests
     public void EachDockAreaPaintsItsStripAndTakesItsRoom()
     {
       IAdornment border = new ImageBorder(ImageBorderType.Arch, Color.Red);
+      // By DockArea: Left, Top, Right, Bottom.
+      Rectangle[] strips = { new Rectangle(0, 0, 8, 40), new Rectangle(0, 0, 60, 8), new Rectangle(52, 0, 8, 40), new Rectangle(0, 32, 60, 8) };
+      Rectangle[] rooms = { new Rectangle(8, 0, 52, 40), new Rectangle(0, 8, 60, 32), new Rectangle(0, 0, 52, 40), new Rectangle(0, 0, 60, 32) };
       foreach (DockArea area in Enum.GetValues(typeof(DockArea)))
       {
-        bool side = area == DockArea.Left || area == DockArea.Right;
+        Rectangle strip = strips[(int)area];
         using (Canvas c = new Canvas())
         {
           // The frame is drawn first, as a host does, and sets the tint.
@@ -173,13 +176,15 @@ namespace DravoTec.NetIEClient.Tests
           c.Gx.Graphics.Clear(Color.Transparent);
           c.Info.nParam = (int)area;
           Rectangle rc = c.Draw(border, AdornmentItem.Offset, new Rectangle(0, 0, 60, 40));
-          Assert.Equal(side ? 8 * 40 : 60 * 8, c.Count(Color.Red));
-          Assert.Equal(side ? new Size(52, 40) : new Size(60, 32), rc.Size);
+          Assert.Equal(strip.Width * strip.Height, c.Count(Color.Red));
+          Assert.Equal(Color.Red.ToArgb(), c[strip.X, strip.Y].ToArgb());
+          Assert.Equal(Color.Red.ToArgb(), c[strip.Right - 1, strip.Bottom - 1].ToArgb());
+          Assert.Equal(rooms[(int)area], rc);
         }
 
         Rectangle r = new Rectangle(0, 0, 60, 40), client = r;
         border.RecalcLayout(AdornmentItem.Offset, ref r, ref client, (int)area);
-        Assert.Equal(side ? new Size(52, 40) : new Size(60, 32), r.Size);
+        Assert.Equal(rooms[(int)area], r);
         Assert.Equal(r.Size, client.Size);
       }
 

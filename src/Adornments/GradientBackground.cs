@@ -537,9 +537,7 @@ public class GradientBackground : MarshalByRefObject, IAdornment, IPersistable, 
 	Color IAdornment.Color
 	{
 		get				{ return m_Colors.ColorFrom; }
-		// The setter writes ColorTo while the getter reads ColorFrom, so a value written through
-		// this interface is not what is read back.
-		set				{ m_Colors.ColorTo = value; }
+		set				{ m_Colors.ColorFrom = value; }
 	}
 
 

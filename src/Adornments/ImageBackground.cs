@@ -282,10 +282,10 @@ namespace DravoTec.NetIEClient.Adornments
 						cm.Matrix33 = 0.4f; 
 						ia.SetColorMatrix(cm, ColorMatrixFlag.Default, ColorAdjustType.Bitmap); 
 
-						// The source rectangle always starts at 0,0 here, even when r.X or r.Y was
-						// moved for an overhang on the left or top.
+						// The same source rectangle as Center, moved for an overhang on the left
+						// or top.
 						g.DrawImage(bmp, new Rectangle(x, y, r.Width, r.Height), 
-							0, 0, r.Width, r.Height, GraphicsUnit.Pixel, ia);
+							r.X, r.Y, r.Width, r.Height, GraphicsUnit.Pixel, ia);
 					}
 					break;
 				}

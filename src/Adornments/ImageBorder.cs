@@ -766,7 +766,7 @@ namespace DravoTec.NetIEClient.Adornments
 					nSize = m_curBorder.Offset;
 					rc.Height -= nSize;
 
-					if ( area == DockArea.Right )
+					if ( area == DockArea.Top )
 					{
 						nPos = rc.Y;
 						rc.Y += nSize;
@@ -789,7 +789,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 			if ( AdornmentUtilities.IsTopOrLeft( area ) )
 			{
-				if ( area == DockArea.Top )
+				if ( area == DockArea.Left )
 				{
 					if ( ( m_curBorder.Flags & PainterFlags.InternalLine ) != 0 )
 					{
@@ -854,7 +854,7 @@ namespace DravoTec.NetIEClient.Adornments
 					Size sizeFirst	= m_painter.MeasureAdornment( DrawOption.Option46 );
 					Size sizeLast	= m_painter.MeasureAdornment( DrawOption.Option48 );
 
-					if ( area == DockArea.Top )
+					if ( area == DockArea.Right )
 						r.X = r.Right - m_curBorder.Spacing;
 					else
 						r.X += m_curBorder.ShadowRect.Left;
@@ -908,7 +908,7 @@ namespace DravoTec.NetIEClient.Adornments
 				}
 
 				int nHeight = m_curBorder.FillRect.Height;
-				if ( area == DockArea.Right )
+				if ( area == DockArea.Top )
 					rc.Y += nHeight;
 
 				rc.Height -= nHeight;
@@ -1021,7 +1021,7 @@ namespace DravoTec.NetIEClient.Adornments
 			{
 				nSize = fMaskExternal ? m_curBorder.Offset : m_curBorder.FillRect.Height;
 
-				if ( area == DockArea.Right )
+				if ( area == DockArea.Top )
 				{
 					nClient = m_curBorder.ForeRect.Height;
 					rc.Y += nSize;
