@@ -197,6 +197,32 @@ namespace DravoTec.NetIEClient.Tests
     }
 
     [Fact]
+    public void EachBarsBackPieceIsPaintedUnderItAndTheRestKept()
+    {
+      IAdornment border = new ImageBorder(ImageBorderType.RoundedCaption);
+      // By DockArea: Left, Top, Right, Bottom; each bar at its side of the back area {8,8,84,44}.
+      Rectangle[] bars = { new Rectangle(8, 8, 12, 44), new Rectangle(8, 8, 84, 12), new Rectangle(80, 8, 12, 44), new Rectangle(8, 40, 84, 12) };
+      Rectangle[] rests = { new Rectangle(28, 8, 64, 44), new Rectangle(8, 28, 84, 24), new Rectangle(8, 8, 64, 44), new Rectangle(8, 8, 84, 24) };
+      foreach (DockArea area in Enum.GetValues(typeof(DockArea)))
+      {
+        Rectangle bar = bars[(int)area];
+        using (Canvas c = new Canvas(100, 60))
+        {
+          c.Info.bNoBack = false;
+          c.Info.bNoAdornment = true;
+          c.Info.clrBack = Color.Lime;
+          c.Info.rBack = new Rectangle(8, 8, 84, 44);
+          c.Info.nParam = (int)area;
+          c.Draw(border, AdornmentItem.Offset, bar);
+          Assert.Equal(bar.Width * bar.Height, c.Count(Color.Lime));
+          Assert.Equal(Color.Lime.ToArgb(), c[bar.X, bar.Y].ToArgb());
+          Assert.Equal(Color.Lime.ToArgb(), c[bar.Right - 1, bar.Bottom - 1].ToArgb());
+          Assert.Equal(rests[(int)area], c.Info.rBack);
+        }
+      }
+    }
+
+    [Fact]
     public void TheBorderItemDrawsTheStockInnerFrameWhereTheDescriptionSetsIt()
     {
       IAdornment rounded = new ImageBorder(ImageBorderType.Rounded, Color.Red);

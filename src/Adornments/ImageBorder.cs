@@ -816,7 +816,7 @@ namespace DravoTec.NetIEClient.Adornments
 			}
 			else
 			{
-				if ( area == DockArea.Bottom )
+				if ( area == DockArea.Top )
 				{
 					if ( ( m_curBorder.Flags & PainterFlags.InternalLine ) != 0 )
 					{
