@@ -63,6 +63,8 @@ namespace DravoTec.NetIEClient.Tests
         ib.Draw(c.Gx.Graphics, Full, Color.Yellow);
         Assert.Equal(Color.Blue.ToArgb(), c[1, 1].ToArgb());
         Assert.Equal(Color.Black.ToArgb(), c[24, 24].ToArgb());
+        ib.Draw(c.Gx.Graphics, Full, Color.Empty);
+        Assert.Equal(Color.Blue.ToArgb(), c[1, 1].ToArgb());
       }
     }
 
@@ -153,6 +155,13 @@ namespace DravoTec.NetIEClient.Tests
       ib.RecalcLayout(AdornmentItem.BackgroundImage, ref rc, ref rest, 0);
       using (Canvas c = Paint((ImageBackground)ib, Point.Empty))
         Assert.Equal(0, c.Count(Color.Blue));
+      using (Canvas c = new Canvas(40, 40))
+      {
+        c.Info.clrBack = Color.Lime;
+        c.Gx.Graphics.SetClip(new Rectangle(0, 0, 10, 10));
+        c.Draw(ib, AdornmentItem.BackgroundImage, Full);
+        Assert.Equal(new RectangleF(0, 0, 10, 10), c.Gx.Graphics.ClipBounds);
+      }
     }
 
     [Fact]
@@ -186,6 +195,9 @@ namespace DravoTec.NetIEClient.Tests
       Assert.Equal(Color.Blue, sb.Color);
       Assert.Equal(1, host.Repaints);
       Assert.Equal(1, host.DirtyCalls);
+      ((IAdornment)sb).Host = null;
+      Assert.Equal(Color.Blue, sb.Color);
+      ((IAdornment)sb).Host = host;
       sb.ResetColor();
       Assert.False(sb.ShouldSerializeColor());
       Assert.Equal(Color.SteelBlue, sb.Color);

@@ -133,6 +133,7 @@ namespace DravoTec.NetIEClient.Tests
       Assert.Equal(new Rectangle(0, 0, 8, 8), p.MaskSprite.GetFrame(DrawOption.Option38).Bounds);
       Assert.Equal(SimpleBorderType.Etched, ((SimpleBorder)p.CreateRenderer().Adornment).Type);
       Assert.Equal(Color.FromArgb(200, 10, 20, 30), p.CreateRenderer().BaseColor);
+      Assert.Equal(Color.FromArgb(10, 20, 30), PainterBase.ParseColor("10,20,30"));
     }
     [Fact]
     public void InAHostTheFrameTakesTheAmbientColourAndDrawsTheHostsSegments()
@@ -157,6 +158,8 @@ namespace DravoTec.NetIEClient.Tests
         Assert.Equal(Color.Navy.ToArgb(), c[30, 14].ToArgb());
         Assert.Equal(0, c[30, 30].A);
       }
+      border.Host = null;
+      Assert.Null(border.Host);
     }
 
     [Fact]
@@ -357,6 +360,15 @@ namespace DravoTec.NetIEClient.Tests
       {
         c.Draw(border, AdornmentItem.Clear, new Rectangle(0, 0, 60, 40));
         Assert.Equal(56 * 36 - 40 * 20, c.Count(Color.Red));
+      }
+
+      // A top edge 7 wide tiles to the first whole step past 200.
+      using (ResourceFileReader r = new ResourceFileReader(null, WriteBorderFile("edge", Describe(3, 1, 2, 0, 0, 7, 8, -1))))
+      {
+        Assert.True(((IImageLoader)r).Contains("edge.txt"));
+        SpriteSheet sheet = SpriteSheet.LoadSprite(r, Filled(Color.Red));
+        Assert.True(sheet.BuildImage(DrawOption.Option39, true));
+        Assert.Equal(new Rectangle(0, 0, 203, 8), sheet.GetFrame(DrawOption.Option39).Bounds);
       }
     }
 

@@ -105,11 +105,11 @@ namespace DravoTec.NetIEClient.Adornments {
         return host;
       }
 
-      // Once attached, a colour set before hosting is pushed to the host; an empty colour leaves
-      // the host's background as it was.
+      // Once attached, a colour set before hosting is pushed to the host; an empty colour, or a
+      // detach with null, leaves the host's background as it was.
       set {
         host = value;
-        if (!color.IsEmpty)
+        if (host != null && !color.IsEmpty)
           host.SetElementInfo(AdornmentElement.Background, color);
       }
     }

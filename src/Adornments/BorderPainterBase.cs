@@ -153,9 +153,9 @@ namespace DravoTec.NetIEClient.Adornments
 			matrix.Matrix22 = A_0.B / 255.0f;
 			matrix.Matrix33 = A_0.A / 255.0f;
 
-			// Tile wrap keeps edge pixels from blending with transparent samples when segments are
-			// stretched.
-			attr.SetWrapMode( WrapMode.Tile );
+			// Mirrored tile wrap keeps edge pixels from blending with transparent samples, or with
+			// the opposite edge, when segments are stretched.
+			attr.SetWrapMode( WrapMode.TileFlipXY );
 			attr.SetColorMatrix( matrix, ColorMatrixFlag.Default, ColorAdjustType.Bitmap );
 
 			return attr;

@@ -114,8 +114,8 @@ namespace DravoTec.NetIEClient.Adornments
 			Color clrBack = info.clrBack;
 
 			// With no background color passed in, fall back to the frame's background color from
-			// the host ambient.
-			if (clrBack.IsEmpty)
+			// the host ambient, when there is a host.
+			if (clrBack.IsEmpty && info.host != null)
 				clrBack = ((IAmbientDisplay)info.host.FrameAmbient).GetElementColor(ElementColor.FrameBackground);
 
 			if (bmp == null)
@@ -157,14 +157,15 @@ namespace DravoTec.NetIEClient.Adornments
 						FillBackground(g, rc, clrBack);
 
 					// Clip to rc because rData may be the larger layout bounds, and the stretched
-					// picture must not spill outside the area being painted. The clip is reset to
-					// none afterwards rather than restored.
-					Region oldClip = new Region(rc);
-					g.Clip = oldClip;
+					// picture must not spill outside the area being painted. The caller's clip is
+					// restored afterwards.
+					Region oldClip = g.Clip, clip = new Region(rc);
+					g.Clip = clip;
 				
 					g.DrawImage(bmp, (RectangleF)rData);
+					clip.Dispose();
+					g.Clip = oldClip;
 					oldClip.Dispose();
-					g.Clip = null;
 					break;
 				}
 
@@ -286,6 +287,7 @@ namespace DravoTec.NetIEClient.Adornments
 						// or top.
 						g.DrawImage(bmp, new Rectangle(x, y, r.Width, r.Height), 
 							r.X, r.Y, r.Width, r.Height, GraphicsUnit.Pixel, ia);
+						ia.Dispose();
 					}
 					break;
 				}

@@ -114,16 +114,22 @@ namespace DravoTec.NetIEClient.Adornments
 			if ( ext == ".resources" )
 			{
 				ResourceFileReader resources = new ResourceFileReader( null, fileName );
-				provider = new BorderPainter( 	resources, 
+				try
+				{
+					provider = new BorderPainter( 	resources, 
 													null,
 													resources,
 													BorderImageFileName,
 													Path.GetFileNameWithoutExtension( fileName ) + ".txt",
 													null
 												);
-				// The reader is disposed once the painter has been built, so BorderPainter must
-				// finish reading in its constructor.
-				resources.Dispose();
+				}
+				finally
+				{
+					// The reader is disposed once the painter has been built, or has failed, so
+					// BorderPainter must finish reading in its constructor.
+					resources.Dispose();
+				}
 			}
 
 			if ( provider != null )
@@ -570,8 +576,8 @@ namespace DravoTec.NetIEClient.Adornments
 			set
 			{
 				m_host = value;
-				// Assigning a host also takes its ambient; a null value would throw here.
-				m_painter.Ambient = value.FrameAmbient;
+				// Assigning a host also takes its ambient; a detach with null clears it.
+				m_painter.Ambient = value == null ? null : value.FrameAmbient;
 				PrepareProperties();
 			}
 		}

@@ -47,9 +47,8 @@ namespace DravoTec.NetIEClient.Adornments
 		}
 
 		/// <summary>
-		/// Accepts "a,r,g,b" or "r,g,b"; the three-part form gets alpha 0, so it yields a fully
-		/// transparent color. Empty or null input gives Transparent, any other part count gives
-		/// Empty.
+		/// Accepts "a,r,g,b" or "r,g,b"; the three-part form is opaque. Empty or null input gives
+		/// Transparent, any other part count gives Empty.
 		/// </summary>
 		internal static Color ParseColor (string arg2)
 		{
@@ -62,7 +61,7 @@ namespace DravoTec.NetIEClient.Adornments
 				return Color.FromArgb (int.Parse (v[0]), int.Parse (v[1]), int.Parse (v[2]), int.Parse (v[3]));
 
 			if (v.Length == 3)
-				return Color.FromArgb (0, int.Parse (v[0]), int.Parse (v[1]), int.Parse (v[2]));
+				return Color.FromArgb (int.Parse (v[0]), int.Parse (v[1]), int.Parse (v[2]));
 
 			return Color.Empty;
 		}

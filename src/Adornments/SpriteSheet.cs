@@ -167,7 +167,7 @@ namespace DravoTec.NetIEClient.Adornments
 				int extent = 200;
 
 				if ((arg1 & DrawOption.Option08) != 0)
-					s0.Width = extent;
+					s0.Width = extent + s1.Width - extent % s1.Width;
 				else if ((arg1 & DrawOption.Option04) != 0)
 					s0.Height = extent + s1.Height - extent % s1.Height;
 				else
