@@ -130,7 +130,7 @@ namespace DravoTec.NetIEClient.Tests
       Assert.Equal(new Rectangle(35, 36, 37, 38), p.ClipRect);
       Assert.Equal(AdornmentElement.Tab, p.Segments[0].element);
       Assert.Equal(new Rectangle(5, 6, 7, 8), p.Segments[0].bounds);
-      Assert.Equal(new Rectangle(0, 0, 8, 8), p.MaskSprite.GetFrame(DrawOption.Option38).Bounds);
+      Assert.Equal(new Rectangle(0, 0, 8, 8), p.MaskSprite.GetFrame(DrawOption.TopLeft).Bounds);
       Assert.Equal(SimpleBorderType.Etched, ((SimpleBorder)p.CreateRenderer().Adornment).Type);
       Assert.Equal(Color.FromArgb(200, 10, 20, 30), p.CreateRenderer().BaseColor);
       Assert.Equal(Color.FromArgb(10, 20, 30), PainterBase.ParseColor("10,20,30"));
@@ -313,12 +313,12 @@ namespace DravoTec.NetIEClient.Tests
       }
 
       BorderPainter p = StockPainter(ImageBorderType.RoundedShadow, "Rounded");
-      BitmapFrame corner = p.MaskSprite.GetFrame(DrawOption.Option52);
+      BitmapFrame corner = p.MaskSprite.GetFrame(DrawOption.StockTopLeft);
       Assert.Equal(new Rectangle(0, 0, 4, 4), corner.Bounds);
-      Assert.Equal(new Rectangle(12, 4, 4, 4), p.MaskSprite.GetFrame(DrawOption.Option55).Bounds);
-      Assert.NotSame(p.MaskSprite.GetFrame(DrawOption.Option38).Image, corner.Image);
-      Assert.NotSame(corner.Image, StockPainter(ImageBorderType.Open, "Solid").MaskSprite.GetFrame(DrawOption.Option52).Image);
-      Assert.Null(p.MaskSprite.GetFrame(DrawOption.Option60).Image);
+      Assert.Equal(new Rectangle(12, 4, 4, 4), p.MaskSprite.GetFrame(DrawOption.StockBottomRight).Bounds);
+      Assert.NotSame(p.MaskSprite.GetFrame(DrawOption.TopLeft).Image, corner.Image);
+      Assert.NotSame(corner.Image, StockPainter(ImageBorderType.Open, "Solid").MaskSprite.GetFrame(DrawOption.StockTopLeft).Image);
+      Assert.Null(p.MaskSprite.GetFrame(DrawOption.OuterTopLeft).Image);
     }
 
     [Fact]
@@ -367,8 +367,8 @@ namespace DravoTec.NetIEClient.Tests
       {
         Assert.True(((IImageLoader)r).Contains("edge.txt"));
         SpriteSheet sheet = SpriteSheet.LoadSprite(r, Filled(Color.Red));
-        Assert.True(sheet.BuildImage(DrawOption.Option39, true));
-        Assert.Equal(new Rectangle(0, 0, 203, 8), sheet.GetFrame(DrawOption.Option39).Bounds);
+        Assert.True(sheet.BuildImage(DrawOption.TopEdge, true));
+        Assert.Equal(new Rectangle(0, 0, 203, 8), sheet.GetFrame(DrawOption.TopEdge).Bounds);
       }
     }
 

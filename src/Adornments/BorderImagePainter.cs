@@ -201,7 +201,7 @@ namespace DravoTec.NetIEClient.Adornments
             }
         }
         /// <summary>
-        /// Draws one mask-layer corner at the given point. Option07 and Option03 move the image
+        /// Draws one mask-layer corner at the given point. Right and Bottom move the image
         /// left and up by its own size, so a point on the right or bottom edge becomes the corner's
         /// outer edge.
         /// </summary>
@@ -212,11 +212,11 @@ namespace DravoTec.NetIEClient.Adornments
             Rectangle v3;
             v = this.secondLayer.GetFrame(A_1);
             v2 = v.Bounds;
-            if ((A_1 & DrawOption.Option07) != 0)
+            if ((A_1 & DrawOption.Right) != 0)
             {
                 A_2.X -= v2.Width;
             }
-            if ((A_1 & DrawOption.Option03) != 0)
+            if ((A_1 & DrawOption.Bottom) != 0)
             {
                 A_2.Y -= v2.Height;
             }
@@ -233,10 +233,10 @@ namespace DravoTec.NetIEClient.Adornments
             IGraphicsEx v2;
             v = BorderPainterBase.CreateTintAttributes(A_0.adornmentInfo.clrExternal);
             v2 = A_0.gx;
-            this.DrawCorner(v2, DrawOption.Option60, new Point(0, 0), v);
-            this.DrawCorner(v2, DrawOption.Option61, new Point(A_1.Right, 0), v);
-            this.DrawCorner(v2, DrawOption.Option62, new Point(0, A_1.Bottom), v);
-            this.DrawCorner(v2, DrawOption.Option63, new Point(A_1.Right, A_1.Bottom), v);
+            this.DrawCorner(v2, DrawOption.OuterTopLeft, new Point(0, 0), v);
+            this.DrawCorner(v2, DrawOption.OuterTopRight, new Point(A_1.Right, 0), v);
+            this.DrawCorner(v2, DrawOption.OuterBottomLeft, new Point(0, A_1.Bottom), v);
+            this.DrawCorner(v2, DrawOption.OuterBottomRight, new Point(A_1.Right, A_1.Bottom), v);
             v.Dispose();
         }
         /// <summary>
@@ -253,10 +253,10 @@ namespace DravoTec.NetIEClient.Adornments
             {
                 return true;
             }
-            v = this.MeasureAdornment(DrawOption.Option01);
-            v2 = this.MeasureAdornment(DrawOption.Option03);
-            v3 = this.MeasureAdornment(DrawOption.Option05);
-            v4 = this.MeasureAdornment(DrawOption.Option07);
+            v = this.MeasureAdornment(DrawOption.Top);
+            v2 = this.MeasureAdornment(DrawOption.Bottom);
+            v3 = this.MeasureAdornment(DrawOption.Left);
+            v4 = this.MeasureAdornment(DrawOption.Right);
             A_0.Y += v.Height;
             A_0.Height -= v.Height + v2.Height;
             A_0.X += v3.Width;
@@ -281,10 +281,10 @@ namespace DravoTec.NetIEClient.Adornments
             {
                 v = this.firstLayer;
             }
-            // An option with a frame index in its low bits, outside Option10's mask, measures that
+            // An option with a frame index in its low bits, outside PlaceMask, measures that
             // frame directly and falls back to the mask frame when the chosen layer has no image;
-            // a bare side bit such as Option01 goes on to the switch.
-            if ((A_0 & ~DrawOption.Option10) != 0)
+            // a bare side bit such as Top goes on to the switch.
+            if ((A_0 & ~DrawOption.PlaceMask) != 0)
             {
                 v2 = v.GetFrame(A_0);
                 if (v2.Image == null)
@@ -295,25 +295,25 @@ namespace DravoTec.NetIEClient.Adornments
             }
             switch (A_0)
             {
-                case DrawOption.Option01:
-                    v3 = DrawOption.Option38;
-                    v4 = DrawOption.Option40;
+                case DrawOption.Top:
+                    v3 = DrawOption.TopLeft;
+                    v4 = DrawOption.TopRight;
                     break;
-                case DrawOption.Option02:
-                    v3 = DrawOption.Option41;
-                    v4 = DrawOption.Option42;
+                case DrawOption.Middle:
+                    v3 = DrawOption.LeftEdge;
+                    v4 = DrawOption.RightEdge;
                     break;
-                case DrawOption.Option03:
-                    v3 = DrawOption.Option43;
-                    v4 = DrawOption.Option45;
+                case DrawOption.Bottom:
+                    v3 = DrawOption.BottomLeft;
+                    v4 = DrawOption.BottomRight;
                     break;
-                case DrawOption.Option05:
-                    v3 = DrawOption.Option38;
-                    v4 = DrawOption.Option43;
+                case DrawOption.Left:
+                    v3 = DrawOption.TopLeft;
+                    v4 = DrawOption.BottomLeft;
                     break;
-                case DrawOption.Option07:
-                    v3 = DrawOption.Option40;
-                    v4 = DrawOption.Option45;
+                case DrawOption.Right:
+                    v3 = DrawOption.TopRight;
+                    v4 = DrawOption.BottomRight;
                     break;
                 default:
                     return new Size(0, 0);

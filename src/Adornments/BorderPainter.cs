@@ -78,8 +78,8 @@ namespace DravoTec.NetIEClient.Adornments
 
 			if ((this.Flags & PainterFlags.ExtractBitmaps) != 0)
 			{
-				// Extracts frames 11 through 25 into standalone bitmaps and skips edge stretching.
-				for (int i = (int) DrawOption.Option11; i < 26; i++)
+				// Extracts frames 1 through 25 into standalone bitmaps and skips edge stretching.
+				for (int i = (int) DrawOption.Frame1; i < 26; i++)
 				{
 					this.NormalSprite.BuildImage ((DrawOption) i, false);
 					this.MaskSprite.BuildImage ((DrawOption) i, false);
@@ -90,13 +90,13 @@ namespace DravoTec.NetIEClient.Adornments
 
 			// Each padded side gets its edge piece tiled into a longer strip.
 			if (Padding.Left != 0)
-				StretchEdge (DrawOption.Option41);
+				StretchEdge (DrawOption.LeftEdge);
 			if (Padding.Right != 0)
-				StretchEdge (DrawOption.Option42);
+				StretchEdge (DrawOption.RightEdge);
 			if (Padding.Top != 0)
-				StretchEdge (DrawOption.Option39);
+				StretchEdge (DrawOption.TopEdge);
 			if (Padding.Bottom != 0)
-				StretchEdge (DrawOption.Option44);
+				StretchEdge (DrawOption.BottomEdge);
 		}
 
 		private void StretchEdge (DrawOption arg1)

@@ -50,10 +50,10 @@ namespace DravoTec.NetIEClient.Adornments
 			int sizeDif;
 			if( A_1.Padding.Left > 0 )
 			{
-				Size boundSize = this.MeasureAdornment( DrawOption.Option38 );
+				Size boundSize = this.MeasureAdornment( DrawOption.TopLeft );
 				int measuredHeight = A_0.Height - boundSize.Height;
 
-				Size significantSize = this.MeasureAdornment( DrawOption.Option43 );
+				Size significantSize = this.MeasureAdornment( DrawOption.BottomLeft );
 				sizeDif = measuredHeight - significantSize.Height;
 				// Trims the height so the space between the two corner pieces is a whole multiple
 				// of Padding.Left. Example: 100 left after the corners with Padding.Left 16
@@ -63,10 +63,10 @@ namespace DravoTec.NetIEClient.Adornments
 
 			if( A_1.Padding.Top > 0 )
 			{
-				Size boundSize = this.MeasureAdornment( DrawOption.Option38 );
+				Size boundSize = this.MeasureAdornment( DrawOption.TopLeft );
 				int measuredHeight = A_0.Width - boundSize.Width;
 
-				Size significantSize = this.MeasureAdornment( DrawOption.Option40 );
+				Size significantSize = this.MeasureAdornment( DrawOption.TopRight );
 				sizeDif = measuredHeight - significantSize.Width;
 				// The same trim for width, using the top and top-right corner sizes and
 				// Padding.Top as the step.
@@ -270,14 +270,14 @@ namespace DravoTec.NetIEClient.Adornments
 		{
 			switch( A_0 )
 			{
-				case ContentAlignment.MiddleLeft:   return DrawOption.Option41;
-				case ContentAlignment.MiddleRight:  return DrawOption.Option42;
-				case ContentAlignment.BottomLeft:   return DrawOption.Option43;
-				case ContentAlignment.BottomCenter: return DrawOption.Option44;
-				case ContentAlignment.BottomRight:  return DrawOption.Option45;
-				case ContentAlignment.TopLeft:      return DrawOption.Option38;
-				case ContentAlignment.TopCenter:    return DrawOption.Option39;
-				case ContentAlignment.TopRight:     return DrawOption.Option40;
+				case ContentAlignment.MiddleLeft:   return DrawOption.LeftEdge;
+				case ContentAlignment.MiddleRight:  return DrawOption.RightEdge;
+				case ContentAlignment.BottomLeft:   return DrawOption.BottomLeft;
+				case ContentAlignment.BottomCenter: return DrawOption.BottomEdge;
+				case ContentAlignment.BottomRight:  return DrawOption.BottomRight;
+				case ContentAlignment.TopLeft:      return DrawOption.TopLeft;
+				case ContentAlignment.TopCenter:    return DrawOption.TopEdge;
+				case ContentAlignment.TopRight:     return DrawOption.TopRight;
 			}
 			// Alignments with no border piece, such as MiddleCenter, fall back to the default
 			// option.

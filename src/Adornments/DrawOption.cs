@@ -1,90 +1,91 @@
 namespace DravoTec.NetIEClient.Adornments
 {
   /// <summary>
-  /// Option01 through Option09 are single bits from 0x100 upward. Option11 through Option37 fit in
-  /// the low byte, below those bits.
+  /// Top through Stock are single bits from 0x100 upward that say where a piece lies. Frame1
+  /// through FrameMask fit in the low byte, below those bits, and give the frame's index; each
+  /// named piece joins the two.
   /// </summary>
   internal enum DrawOption
   {
-    Option01 = 0x0100,
-    Option02 = 0x0200,
-    Option03 = 0x0400,
-    Option04 = 0x0800,
-    Option05 = 0x1000,
-    Option06 = 0x2000,
-    Option07 = 0x4000,
-    Option08 = 0x8000,
-    Option09 = 0x00010000,
+    Top = 0x0100,
+    Middle = 0x0200,
+    Bottom = 0x0400,
+    Vertical = 0x0800,
+    Left = 0x1000,
+    Center = 0x2000,
+    Right = 0x4000,
+    Horizontal = 0x8000,
+    Stock = 0x00010000,
     /// <summary>
-    /// 130816 is 0x1FF00, the union of Option01 through Option09, and can serve as a mask for those
+    /// 130816 is 0x1FF00, the union of Top through Stock, and can serve as a mask for those
     /// bits.
     /// </summary>
-    Option10 = 130816,
+    PlaceMask = 130816,
 
-    Option11 = 1,
-    Option12 = 2,
-    Option13 = 3,
-    Option14 = 4,
-    Option15 = 5,
-    Option16 = 6,
-    Option17 = 7,
-    Option18 = 8,
-    Option19 = 9,
-    Option20 = 10,
-    Option21 = 11,
-    Option22 = 12,
-    Option23 = 13,
-    Option24 = 14,
-    Option25 = 15,
-    Option26 = 16,
+    Frame1 = 1,
+    Frame2 = 2,
+    Frame3 = 3,
+    Frame4 = 4,
+    Frame5 = 5,
+    Frame6 = 6,
+    Frame7 = 7,
+    Frame8 = 8,
+    Frame9 = 9,
+    Frame10 = 10,
+    Frame11 = 11,
+    Frame12 = 12,
+    Frame13 = 13,
+    Frame14 = 14,
+    Frame15 = 15,
+    Frame16 = 16,
 
-    Option27 = 17,
-    Option28 = 18,
-    Option29 = 19,
-    Option30 = 20,
-    Option31 = 21,
-    Option32 = 22,
-    Option33 = 23,
-    Option34 = 24,
-    Option35 = 25,
-    Option36 = 26,
-    Option37 = 31,
+    Frame17 = 17,
+    Frame18 = 18,
+    Frame19 = 19,
+    Frame20 = 20,
+    Frame21 = 21,
+    Frame22 = 22,
+    Frame23 = 23,
+    Frame24 = 24,
+    Frame25 = 25,
+    Frame26 = 26,
+    FrameMask = 31,
 
-    Option38 = 4353,
-    Option39 = 41218,
-    Option40 = 16643,
-    Option41 = 6660,
+    TopLeft = 4353,
+    TopEdge = 41218,
+    TopRight = 16643,
+    LeftEdge = 6660,
 
-    Option42 = 18949,
-    Option43 = 5126,
-    Option44 = 41991,
-    Option45 = 17416,
+    RightEdge = 18949,
+    BottomLeft = 5126,
+    BottomEdge = 41991,
+    BottomRight = 17416,
 
-    Option46 = 2057,
-    Option47 = 2058,
-    Option48 = 2059,
+    VerticalStripTop = 2057,
+    VerticalStripMiddle = 2058,
+    VerticalStripBottom = 2059,
 
-    Option49 = 32780,
-    Option50 = 32781,
-    Option51 = 32782,
+    HorizontalStripLeft = 32780,
+    HorizontalStripMiddle = 32781,
+    HorizontalStripRight = 32782,
 
-    Option52 = 69903,
+    StockTopLeft = 69903,
 
-    Option53 = 82193,
-    Option54 = 70676,
+    StockTopRight = 82193,
+    StockBottomLeft = 70676,
 
-    Option55 = 82966,
-    Option56 = 106768,
+    StockBottomRight = 82966,
+    StockTopEdge = 106768,
 
-    Option57 = 72210,
-    Option58 = 84499,
+    StockLeftEdge = 72210,
+    StockRightEdge = 84499,
 
-    Option59 = 107541,
+    StockBottomEdge = 107541,
 
-    Option60 = 4375,
-    Option61 = 16664,
-    Option62 = 5145,
+    OuterTopLeft = 4375,
+    OuterTopRight = 16664,
+    OuterBottomLeft = 5145,
 
-    Option63 = 17434
+    OuterBottomRight = 17434
   }
 }

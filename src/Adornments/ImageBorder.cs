@@ -232,7 +232,7 @@ namespace DravoTec.NetIEClient.Adornments
 			Size s2 = m_painter.MeasureAdornment( nOffsetMid );
 			Size s3 = m_painter.MeasureAdornment( nOffsetMax );
 
-			bool	fBottom	= !( ( nOffsetMin & DrawOption.Option03 ) == 0 );
+			bool	fBottom	= !( ( nOffsetMin & DrawOption.Bottom ) == 0 );
 			int		nWidth	= s1.Width;
 			int		nHeight	= s1.Height;
 			int		nY		= state.Rows;
@@ -308,7 +308,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		/// <summary>
 		/// Paints one vertical side edge at its measured width and returns the piece height. Sides
-		/// flagged with Option07 sit to the left of rc.X. A zero or negative height paints nothing.
+		/// flagged with Right sit to the left of rc.X. A zero or negative height paints nothing.
 		/// </summary>
 		int PreparePaintEnvironment( ref PaintInfo pi, ref Rectangle rc, 
 			int nInternalOffset, DrawOption nPlace, ref PainterState state )
@@ -321,12 +321,12 @@ namespace DravoTec.NetIEClient.Adornments
 				return size.Height;
 
 			int nPadding;
-			if ( nPlace == DrawOption.Option41 )
+			if ( nPlace == DrawOption.LeftEdge )
 				nPadding = m_curBorder.Padding.Left;
 			else
 				nPadding = m_curBorder.Padding.Width;
 
-			if ( ( nPlace & DrawOption.Option07 ) != 0 )
+			if ( ( nPlace & DrawOption.Right ) != 0 )
 				rc.X -= size.Width;
 
 			rc.Width		= size.Width;
@@ -722,14 +722,14 @@ namespace DravoTec.NetIEClient.Adornments
 			state.Rows			= r.Top;
 			state.Foreground	= ainfo.clrBack;
 			state.Background	= ainfo.clrExternal;
-			state.Corner1		= DrawOption.Option38;
-			state.Corner2		= DrawOption.Option39;
-			state.Corner3		= DrawOption.Option40;
-			state.Corner4		= DrawOption.Option43;
-			state.Corner5		= DrawOption.Option44;
-			state.Corner6		= DrawOption.Option45;
-			state.Corner7		= DrawOption.Option41;
-			state.Corner8		= DrawOption.Option42;
+			state.Corner1		= DrawOption.TopLeft;
+			state.Corner2		= DrawOption.TopEdge;
+			state.Corner3		= DrawOption.TopRight;
+			state.Corner4		= DrawOption.BottomLeft;
+			state.Corner5		= DrawOption.BottomEdge;
+			state.Corner6		= DrawOption.BottomRight;
+			state.Corner7		= DrawOption.LeftEdge;
+			state.Corner8		= DrawOption.RightEdge;
 			DrawFrame( ref pi, ref r, ref state );
 
 			if ( fAll && ainfo.host != null && m_curBorder.Segments != null )
@@ -857,8 +857,8 @@ namespace DravoTec.NetIEClient.Adornments
 			{
 				if ( !ainfo.bNoAdornment )
 				{
-					Size sizeFirst	= m_painter.MeasureAdornment( DrawOption.Option46 );
-					Size sizeLast	= m_painter.MeasureAdornment( DrawOption.Option48 );
+					Size sizeFirst	= m_painter.MeasureAdornment( DrawOption.VerticalStripTop );
+					Size sizeLast	= m_painter.MeasureAdornment( DrawOption.VerticalStripBottom );
 
 					if ( area == DockArea.Right )
 						r.X = r.Right - m_curBorder.Spacing;
@@ -867,16 +867,16 @@ namespace DravoTec.NetIEClient.Adornments
 
 					r.Y -= m_curBorder.ShadowRect.Top;
 					r.Size = sizeFirst;
-					m_painter.Paint( pi.gx, DrawOption.Option46, ref r );
+					m_painter.Paint( pi.gx, DrawOption.VerticalStripTop, ref r );
 
 					r.Y += sizeFirst.Height;
 					r.Height = rc.Height + m_curBorder.ShadowRect.Top + m_curBorder.ShadowRect.Height - ( sizeFirst.Height + sizeLast.Height );
-					r.Width = m_painter.MeasureAdornment( DrawOption.Option47 ).Width;
-					m_painter.PaintEdge( pi.gx, DrawOption.Option47, ref r, m_curBorder.Padding.Left, false );
+					r.Width = m_painter.MeasureAdornment( DrawOption.VerticalStripMiddle ).Width;
+					m_painter.PaintEdge( pi.gx, DrawOption.VerticalStripMiddle, ref r, m_curBorder.Padding.Left, false );
 
 					r.Y = rc.Bottom - sizeLast.Height + m_curBorder.ShadowRect.Height;
 					r.Size = sizeLast;
-					m_painter.Paint( pi.gx, DrawOption.Option48, ref r );
+					m_painter.Paint( pi.gx, DrawOption.VerticalStripBottom, ref r );
 				}
 
 				// The content is reduced by the shadow width, or by the fill height, on the docked
@@ -891,8 +891,8 @@ namespace DravoTec.NetIEClient.Adornments
 			{
 				if ( !ainfo.bNoAdornment )
 				{
-					Size sizeFirst	= m_painter.MeasureAdornment( DrawOption.Option49 );
-					Size sizeLast	= m_painter.MeasureAdornment( DrawOption.Option51 );
+					Size sizeFirst	= m_painter.MeasureAdornment( DrawOption.HorizontalStripLeft );
+					Size sizeLast	= m_painter.MeasureAdornment( DrawOption.HorizontalStripRight );
 
 					if ( area == DockArea.Bottom )
 						r.Y = r.Bottom - m_curBorder.Offset;
@@ -901,16 +901,16 @@ namespace DravoTec.NetIEClient.Adornments
 
 					r.X -= m_curBorder.FillRect.Left;
 					r.Size = sizeFirst;
-					m_painter.Paint( pi.gx, DrawOption.Option49, ref r );
+					m_painter.Paint( pi.gx, DrawOption.HorizontalStripLeft, ref r );
 
 					r.X += sizeFirst.Width;
 					r.Width = rc.Width + m_curBorder.FillRect.Left + m_curBorder.FillRect.Width - ( sizeFirst.Width + sizeLast.Width );
-					r.Height = m_painter.MeasureAdornment( DrawOption.Option50 ).Height;
-					m_painter.PaintEdge( pi.gx, DrawOption.Option50, ref r, m_curBorder.Padding.Left, true );
+					r.Height = m_painter.MeasureAdornment( DrawOption.HorizontalStripMiddle ).Height;
+					m_painter.PaintEdge( pi.gx, DrawOption.HorizontalStripMiddle, ref r, m_curBorder.Padding.Left, true );
 
 					r.X = rc.Right - sizeLast.Width + m_curBorder.FillRect.Width;
 					r.Size = sizeLast;
-					m_painter.Paint( pi.gx, DrawOption.Option51, ref r );
+					m_painter.Paint( pi.gx, DrawOption.HorizontalStripRight, ref r );
 				}
 
 				int nHeight = m_curBorder.FillRect.Height;
@@ -945,17 +945,17 @@ namespace DravoTec.NetIEClient.Adornments
 
 			if ( ( m_curBorder.Flags & PainterFlags.InternalRectExtra ) != 0 )
 			{
-				nTop	= DrawOption.Option56;
-				nLeft	= DrawOption.Option57;
-				nRight	= DrawOption.Option58;
-				nBottom	= DrawOption.Option59;
+				nTop	= DrawOption.StockTopEdge;
+				nLeft	= DrawOption.StockLeftEdge;
+				nRight	= DrawOption.StockRightEdge;
+				nBottom	= DrawOption.StockBottomEdge;
 			}
 			else
 			{
-				nTop	= DrawOption.Option50;
-				nLeft	= DrawOption.Option47;
-				nRight	= DrawOption.Option47;
-				nBottom	= DrawOption.Option50;
+				nTop	= DrawOption.HorizontalStripMiddle;
+				nLeft	= DrawOption.VerticalStripMiddle;
+				nRight	= DrawOption.VerticalStripMiddle;
+				nBottom	= DrawOption.HorizontalStripMiddle;
 			}
 
 			PainterState state = new PainterState();
@@ -971,12 +971,12 @@ namespace DravoTec.NetIEClient.Adornments
 			state.Rows			= rc.Top;
 			state.Foreground	= ainfo.clrBack;
 			state.Background	= ainfo.clrExternal;
-			state.Corner1		= DrawOption.Option52;
+			state.Corner1		= DrawOption.StockTopLeft;
 			state.Corner2		= nTop;
-			state.Corner3		= DrawOption.Option53;
-			state.Corner4		= DrawOption.Option54;
+			state.Corner3		= DrawOption.StockTopRight;
+			state.Corner4		= DrawOption.StockBottomLeft;
 			state.Corner5		= nBottom;
-			state.Corner6		= DrawOption.Option55;
+			state.Corner6		= DrawOption.StockBottomRight;
 			state.Corner7		= nLeft;
 			state.Corner8		= nRight;
 

@@ -109,7 +109,7 @@ namespace DravoTec.NetIEClient.Adornments
 			// Once any frame has been built, per-frame bitmaps replace the shared sheet images.
 			if (this.images != null)
 				bmp = this.images[i];
-			else if ((arg1 & DrawOption.Option09) != 0)
+			else if ((arg1 & DrawOption.Stock) != 0)
 				bmp = stockImage;
 			else
 				bmp = image;
@@ -166,9 +166,9 @@ namespace DravoTec.NetIEClient.Adornments
 			{
 				int extent = 200;
 
-				if ((arg1 & DrawOption.Option08) != 0)
+				if ((arg1 & DrawOption.Horizontal) != 0)
 					s0.Width = extent + s1.Width - extent % s1.Width;
-				else if ((arg1 & DrawOption.Option04) != 0)
+				else if ((arg1 & DrawOption.Vertical) != 0)
 					s0.Height = extent + s1.Height - extent % s1.Height;
 				else
 					return false;
@@ -176,7 +176,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 			Bitmap b = new Bitmap (s0.Width, s0.Height);
 
-			CopyTiles (i.Image, i.Bounds, b, ((arg1 & DrawOption.Option08) != 0));
+			CopyTiles (i.Image, i.Bounds, b, ((arg1 & DrawOption.Horizontal) != 0));
 
 			if (this.images == null)
 			{
