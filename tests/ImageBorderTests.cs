@@ -125,7 +125,7 @@ namespace DravoTec.NetIEClient.Tests
       Assert.Equal(26, p.Offset);
       Assert.Equal(new Rectangle(27, 28, 29, 30), p.BackRect);
       Assert.Equal(new Rectangle(31, 32, 33, 34), p.ForeRect);
-      Assert.Equal(SourceFlags.Option1 | SourceFlags.Option2, p.Cells[0].Sources);
+      Assert.Equal(SourceFlags.FromLeft | SourceFlags.FromTop, p.Cells[0].Sources);
       Assert.Equal(new Rectangle(1, 2, 3, 4), new Rectangle(p.Cells[0].X, p.Cells[0].Y, p.Cells[0].Width, p.Cells[0].Height));
       Assert.Equal(new Rectangle(35, 36, 37, 38), p.ClipRect);
       Assert.Equal(AdornmentElement.Tab, p.Segments[0].element);
@@ -376,7 +376,7 @@ namespace DravoTec.NetIEClient.Tests
     public void SegmentSpecsAnchorToEitherSideOrStretch()
     {
       BorderSpec[] specs = new BorderSpec[2];
-      specs[0].Sources = SourceFlags.Option1 | SourceFlags.Option2 | SourceFlags.Option3;
+      specs[0].Sources = SourceFlags.FromLeft | SourceFlags.FromTop | SourceFlags.StretchWidth;
       specs[0].X = 2; specs[0].Y = 3; specs[0].Width = 4; specs[0].Height = 5;
       specs[1].X = 6; specs[1].Y = 7; specs[1].Width = 2; specs[1].Height = 1;
       BorderPainterBase r = StockPainter(ImageBorderType.Arch, "Arch").CreateRenderer();

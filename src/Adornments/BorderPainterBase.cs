@@ -104,12 +104,12 @@ namespace DravoTec.NetIEClient.Adornments
 
 			for( int i = 0; i < mergableCount; i ++ )
 			{
-				// With Option1 set, X is an offset from the frame's left edge; otherwise the piece
+				// With FromLeft set, X is an offset from the frame's left edge; otherwise the piece
 				// is anchored to the right edge and its X field is used as the width.
-				if( ( A_0[i].Sources & SourceFlags.Option1 ) != 0 )
+				if( ( A_0[i].Sources & SourceFlags.FromLeft ) != 0 )
 				{
 					mergableBounds[i].X = A_0[i].X + A_1.X;
-					if( ( A_0[i].Sources & SourceFlags.Option3 ) != 0 )
+					if( ( A_0[i].Sources & SourceFlags.StretchWidth ) != 0 )
 						mergableBounds[i].Width = A_1.Right - A_0[i].Width - mergableBounds[i].X;
 					else
 						mergableBounds[i].Width = A_0[i].Width;
@@ -120,13 +120,13 @@ namespace DravoTec.NetIEClient.Adornments
 					mergableBounds[i].Width = A_0[i].X;
 				}
 
-				// The vertical placement mirrors the horizontal one: Option2 measures from the top
-				// and Option4 stretches toward the bottom, otherwise the piece is anchored to the
+				// The vertical placement mirrors the horizontal one: FromTop measures from the top
+				// and StretchHeight stretches toward the bottom, otherwise the piece is anchored to the
 				// bottom.
-				if( ( A_0[i].Sources & SourceFlags.Option2 ) != 0 )
+				if( ( A_0[i].Sources & SourceFlags.FromTop ) != 0 )
 				{
 					mergableBounds[i].Y = A_0[i].Y + A_1.Y;
-					if( ( A_0[i].Sources & SourceFlags.Option4 ) != 0 )
+					if( ( A_0[i].Sources & SourceFlags.StretchHeight ) != 0 )
 						mergableBounds[i].Height = A_1.Bottom - A_0[i].Height - mergableBounds[i].Y;
 					else
 						mergableBounds[i].Height = A_0[i].Height;

@@ -6,9 +6,9 @@ namespace DravoTec.NetIEClient.Adornments
   /// </summary>
   internal enum SourceFlags
   {
-    Option1 = 1,
-    Option2 = 2,
-    Option3 = 4,
-    Option4 = 8
+    FromLeft = 1,
+    FromTop = 2,
+    StretchWidth = 4,
+    StretchHeight = 8
   }
 }
