@@ -13,7 +13,7 @@ namespace DravoTec.NetIEClient.Adornments
         /// </summary>
         public AdornmentDrawer(IImageLoader A_0)
         {
-            this.element = (AdornmentElement)A_0.GetCount();
+            this.element = (AdornmentElement)A_0.ReadShort();
             this.bounds = PainterBase.ReadRectangle(A_0);
         }
         /// <summary>

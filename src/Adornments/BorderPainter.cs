@@ -129,7 +129,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		private static void LoadStockImages ()
 		{
-			IImageLoader f = new ResourceFileReader ("Res.", "Stock");
+			IImageLoader f = new ResourceFileReader (ResourceFileReader.ResourcePrefix, "Stock");
 
 			if (f.Contains ("Stock.txt"))
 			{

@@ -113,19 +113,9 @@ namespace DravoTec.NetIEClient.Adornments
             return this.reader.ReadInt16();
         }
 
-        int IImageLoader.GetCount()
-        {
-            return this.ReadShort();
-        }
-
-        public string? GetCount()
+        public string? ReadString()
         {
             return this.reader.ReadString();
-        }
-
-        string? IImageLoader.GetName()
-        {
-            return this.GetCount();
         }
 
         /// <summary>
@@ -134,7 +124,7 @@ namespace DravoTec.NetIEClient.Adornments
         /// they are called. It returns false, and leaves the reader unchanged, when the name is
         /// absent.
         /// </summary>
-        public bool WithPrefix(string name)
+        public bool Contains(string name)
         {
             string? text = (string?)this.resourceSet.GetObject(name, true);
             if (text == null)
@@ -145,23 +135,13 @@ namespace DravoTec.NetIEClient.Adornments
             return true;
         }
 
-        bool IImageLoader.Contains(string name)
-        {
-            return this.WithPrefix(name);
-        }
-
-        public void GetName()
+        public void Reset()
         {
             if (this.reader != null)
             {
                 this.reader.Close();
                 this.reader = null;
             }
-        }
-
-        void IImageLoader.Reset()
-        {
-            this.GetName();
         }
 
         /// <summary>
@@ -197,7 +177,7 @@ namespace DravoTec.NetIEClient.Adornments
         /// directory. This needs a resource manager, so a reader built from a plain file returns
         /// null here.
         /// </summary>
-        public IImageLoader? Contains(string path)
+        public IImageLoader? WithPrefix(string path)
         {
             if (path == ".")
                 return this;
@@ -210,18 +190,13 @@ namespace DravoTec.NetIEClient.Adornments
                 directory = directory.Substring(3);
             return new ResourceFileReader(this.assemblyName, directory);
         }
-
-        IImageLoader? IImageLoader.WithPrefix(string path)
-        {
-            return this.Contains(path);
-        }
         #endregion
 
         #region IDisposable Members
 
         public void Dispose()
         {
-            this.GetName();
+            this.Reset();
             this.resourceManager = null;
             if (this.resourceSet != null)
             {
@@ -284,17 +259,12 @@ namespace DravoTec.NetIEClient.Adornments
 
         public int ReadShort()
         {
-            return ((IImageLoader)this.sources[0]).GetCount();
+            return ((IImageLoader)this.sources[0]).ReadShort();
         }
 
-        int IImageLoader.GetCount()
+        public string? ReadString()
         {
-            return this.ReadShort();
-        }
-
-        public string? GetName()
-        {
-            return ((IImageLoader) (this.sources[0])).GetName();
+            return ((IImageLoader) (this.sources[0])).ReadString();
         }
 
         public bool Contains(string name)

@@ -13,15 +13,15 @@ namespace DravoTec.NetIEClient.Adornments
 
     Image GetImage(string name);
 
-    int GetCount();
+    int ReadShort();
 
-    string GetName();
+    string ReadString();
 
     bool Contains(string name);
 
     void Reset();
 
-    string Resolve(string name, string folder, string extension, LoadOptions options);
+    string Resolve(string path, string fileName, string extension, LoadOptions options);
 
     IImageLoader WithPrefix(string prefix);
   }

@@ -186,7 +186,7 @@ namespace DravoTec.NetIEClient.Adornments
 				string sType = imgbtype.ToString();
 				// Images are loaded by the redirected BorderType, while the painter still gets the
 				// requested type's name.
-				IImageLoader loader = new ResourceFileReader( "Res.", bi.BorderType.ToString() );
+				IImageLoader loader = new ResourceFileReader( ResourceFileReader.ResourcePrefix, bi.BorderType.ToString() );
 				IImageLoader images = loader;
 				string sSegments;
 

@@ -39,10 +39,10 @@ namespace DravoTec.NetIEClient.Adornments
 		/// </summary>
 		internal static Rectangle ReadRectangle (IImageLoader arg1)
 		{
-			int x = arg1.GetCount ();
-			int y = arg1.GetCount ();
-			int w = arg1.GetCount ();
-			int h = arg1.GetCount ();
+			int x = arg1.ReadShort ();
+			int y = arg1.ReadShort ();
+			int w = arg1.ReadShort ();
+			int h = arg1.ReadShort ();
 			return new Rectangle (x, y, w, h);
 		}
 
@@ -68,7 +68,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		internal static Color ReadColor (IImageLoader arg1)
 		{
-			return ParseColor (arg1.GetName ());
+			return ParseColor (arg1.ReadString ());
 		}
 
 		/// <summary>
@@ -77,7 +77,7 @@ namespace DravoTec.NetIEClient.Adornments
 		/// </summary>
 		internal static BorderSpec[] ReadCells (IImageLoader arg1)
 		{
-			int i = arg1.GetCount ();
+			int i = arg1.ReadShort ();
 
 			if (i == 0)
 				return null;
@@ -86,11 +86,11 @@ namespace DravoTec.NetIEClient.Adornments
 
 			for (int j = 0; j < i; j++)
 			{
-				cells[j].Sources = (SourceFlags) arg1.GetCount ();
-				cells[j].X = arg1.GetCount ();
-				cells[j].Y = arg1.GetCount ();
-				cells[j].Width = arg1.GetCount ();
-				cells[j].Height = arg1.GetCount ();
+				cells[j].Sources = (SourceFlags) arg1.ReadShort ();
+				cells[j].X = arg1.ReadShort ();
+				cells[j].Y = arg1.ReadShort ();
+				cells[j].Width = arg1.ReadShort ();
+				cells[j].Height = arg1.ReadShort ();
 			}
 
 			return cells;
@@ -98,7 +98,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		private static Enum ReadEnum (IImageLoader arg1, Type arg2)
 		{
-			string s = arg1.GetName ();
+			string s = arg1.ReadString ();
 
 			return (Enum) Enum.Parse (arg2, s, true);
 		}
@@ -129,7 +129,7 @@ namespace DravoTec.NetIEClient.Adornments
 			if ((Flags & PainterFlags.BorderColor) != 0)
 			{
 				// A comma marks an explicit color; otherwise the token names an ElementColor role.
-				string s = arg1.GetName ();
+				string s = arg1.ReadString ();
 
 				if (s.IndexOf (',') != -1)
 					SolidColor = ParseColor (s);
@@ -139,24 +139,24 @@ namespace DravoTec.NetIEClient.Adornments
 
 			// From here on the order of reads defines the file format; reordering any line shifts
 			// every later field.
-			FileName = arg1.GetName ();
-			Label = arg1.GetName ();
+			FileName = arg1.ReadString ();
+			Label = arg1.ReadString ();
 			
 			OuterRect = ReadRectangle (arg1);
 			InnerRect = ReadRectangle (arg1);
 			BorderRect = ReadRectangle (arg1);
 			Padding = ReadRectangle (arg1);
 			ShadowRect = ReadRectangle (arg1);
-			Spacing = arg1.GetCount ();
+			Spacing = arg1.ReadShort ();
 			FillRect = ReadRectangle (arg1);
-			Offset = arg1.GetCount ();
+			Offset = arg1.ReadShort ();
 			BackRect = ReadRectangle (arg1);
 			ForeRect = ReadRectangle (arg1);
 			Cells = ReadCells (arg1);
 			ClipRect = ReadRectangle (arg1);
 
 			// A zero segment count leaves Segments null.
-			int n = arg1.GetCount ();
+			int n = arg1.ReadShort ();
 
 			if (n != 0)
 			{
@@ -198,7 +198,7 @@ namespace DravoTec.NetIEClient.Adornments
 				flags = (PainterFlags) ReadEnum (arg1, typeof (PainterFlags));
 
 				if ((flags & PainterFlags.InternalRectObj) != 0)
-					arg1.GetName ();
+					arg1.ReadString ();
 
 				arg1.Reset ();
 			}

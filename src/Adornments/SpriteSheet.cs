@@ -35,27 +35,27 @@ namespace DravoTec.NetIEClient.Adornments
 			Rectangle[] rc = null;
 			int i, j, k, l;
 
-			k = arg1.GetCount ();
+			k = arg1.ReadShort ();
 
 			if (k != -1)
 			{
 				rc = new Rectangle[k];
 
-				l = arg1.GetCount ();
+				l = arg1.ReadShort ();
 
 				for (i = j = 0; i < l; i++)
 				{
-					int index = arg1.GetCount ();
+					int index = arg1.ReadShort ();
 
 					for (; j < index; j++)
 					{
 						rc[j] = Rectangle.Empty;
 					}
 
-					int x = arg1.GetCount ();
-					int y = arg1.GetCount ();
-					int w = arg1.GetCount ();
-					int h = arg1.GetCount ();
+					int x = arg1.ReadShort ();
+					int y = arg1.ReadShort ();
+					int w = arg1.ReadShort ();
+					int h = arg1.ReadShort ();
 
 					rc[j++] = new Rectangle (x, y, w, h);
 				}
