@@ -68,17 +68,16 @@ namespace DravoTec.NetIEClient.Adornments {
     }
 
     /// <summary>
-    /// Returns true for Top and Bottom docking, whatever the name suggests; callers rely on this
-    /// exact mapping.
+    /// Returns true for Top and Bottom docking.
     /// </summary>
-    public static bool IsBottomOrRight(DockArea dockArea) {
+    public static bool IsTopOrBottom(DockArea dockArea) {
       return (dockArea == DockArea.Top || dockArea == DockArea.Bottom);
     }
 
     /// <summary>
     /// Returns true for Left and Right docking.
     /// </summary>
-    public static bool IsTopOrLeft(DockArea dockArea) {
+    public static bool IsLeftOrRight(DockArea dockArea) {
       return (dockArea == DockArea.Left || dockArea == DockArea.Right);
     }
   }

@@ -12,14 +12,14 @@ namespace DravoTec.NetIEClient.Adornments
     internal sealed class BorderImagePainter : BorderPainterBase
     {
         private BorderPainter painter;
-        internal SpriteSheet firstLayer;
-        internal SpriteSheet secondLayer;
+        internal SpriteSheet normalLayer;
+        internal SpriteSheet maskLayer;
         internal PainterFlags flags;
         public BorderImagePainter(BorderPainter A_0) : base(A_0)
         {
             this.painter = A_0;
-            this.firstLayer = this.painter.NormalSprite;
-            this.secondLayer = this.painter.MaskSprite;
+            this.normalLayer = this.painter.NormalSprite;
+            this.maskLayer = this.painter.MaskSprite;
             this.flags = this.painter.Flags;
             if ((this.flags & PainterFlags.InternalRectObj) != 0)
             {
@@ -30,8 +30,8 @@ namespace DravoTec.NetIEClient.Adornments
         {
             BitmapFrame v;
             BitmapFrame v2;
-            v = this.firstLayer.GetFrame(A_1);
-            v2 = this.secondLayer.GetFrame(A_1);
+            v = this.normalLayer.GetFrame(A_1);
+            v2 = this.maskLayer.GetFrame(A_1);
             // The mask layer is drawn first and without a null check, so the normal layer always
             // lands above the tint.
             A_0.DrawImage(v2.Image, A_2, v2.Bounds.X, v2.Bounds.Y, v2.Bounds.Width, v2.Bounds.Height, GraphicsUnit.Pixel, TintAttributes);
@@ -60,8 +60,8 @@ namespace DravoTec.NetIEClient.Adornments
             int v15;
             int v16;
             Rectangle v17;
-            v = this.firstLayer.GetFrame(A_1);
-            v2 = this.secondLayer.GetFrame(A_1);
+            v = this.normalLayer.GetFrame(A_1);
+            v2 = this.maskLayer.GetFrame(A_1);
             v3 = v.Bounds;
             v4 = v2.Bounds;
             v5 = v4.X;
@@ -210,7 +210,7 @@ namespace DravoTec.NetIEClient.Adornments
             BitmapFrame v;
             Rectangle v2;
             Rectangle v3;
-            v = this.secondLayer.GetFrame(A_1);
+            v = this.maskLayer.GetFrame(A_1);
             v2 = v.Bounds;
             if ((A_1 & DrawOption.Right) != 0)
             {
@@ -273,13 +273,13 @@ namespace DravoTec.NetIEClient.Adornments
             Size v6;
             // The normal layer supplies sizes unless it is empty, in which case the mask layer
             // does.
-            if (this.firstLayer.IsEmpty)
+            if (this.normalLayer.IsEmpty)
             {
-                v = this.secondLayer;
+                v = this.maskLayer;
             }
             else
             {
-                v = this.firstLayer;
+                v = this.normalLayer;
             }
             // An option with a frame index in its low bits, outside PlaceMask, measures that
             // frame directly and falls back to the mask frame when the chosen layer has no image;
@@ -289,7 +289,7 @@ namespace DravoTec.NetIEClient.Adornments
                 v2 = v.GetFrame(A_0);
                 if (v2.Image == null)
                 {
-                    return this.secondLayer.GetFrame(A_0).Bounds.Size;
+                    return this.maskLayer.GetFrame(A_0).Bounds.Size;
                 }
                 return v.GetFrame(A_0).Bounds.Size;
             }

@@ -25,7 +25,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		BorderPainterBase		m_painter;
 		PainterBase				m_curBorder;
-		bool					m_fIsUserBorder;
+		bool					m_fIsSharedBorder;
 		ImageBorderType			m_imgBorderType;
 		IAdornmentHost			m_host;
 		int						m_nCurType;
@@ -109,7 +109,7 @@ namespace DravoTec.NetIEClient.Adornments
 			string ext = Path.GetExtension( fileName ).ToLower( CultureInfo.CurrentCulture );
 			// False means Dispose releases this provider, because the provider is owned by this
 			// instance.
-			m_fIsUserBorder = false;
+			m_fIsSharedBorder = false;
 
 			if ( ext == ".resources" )
 			{
@@ -150,7 +150,7 @@ namespace DravoTec.NetIEClient.Adornments
 		void IDisposable.Dispose()
 		{
 			m_painter.ReleaseTintAttributes();
-			if ( !m_fIsUserBorder )
+			if ( !m_fIsSharedBorder )
 				m_curBorder.Dispose();
 		}
 
@@ -211,7 +211,7 @@ namespace DravoTec.NetIEClient.Adornments
 			m_painter		= provider.CreateRenderer();
 			m_curBorder		= provider;
 			// Marks the provider as shared, so Dispose leaves the cached provider alive.
-			m_fIsUserBorder	= true;
+			m_fIsSharedBorder	= true;
 
 			if ( !clrExternal.IsEmpty )
 				m_painter.BaseColor = clrExternal;
@@ -225,7 +225,7 @@ namespace DravoTec.NetIEClient.Adornments
 		/// Paints one horizontal run: left corner, stretched middle edge, right corner. When
 		/// fBottom is set, each piece is aligned upward from nY but kept at or below nMargin.
 		/// </summary>
-		void PreparePaintEnvironment( ref PaintInfo pi, ref Rectangle rc, ref PainterState state,
+		void PaintRun( ref PaintInfo pi, ref Rectangle rc, ref PainterState state,
 			DrawOption nOffsetMin, DrawOption nOffsetMid, DrawOption nOffsetMax, out int horzOffsetMin, out int horzOffsetMax )
 		{
 			Size s1 = m_painter.MeasureAdornment( nOffsetMin );
@@ -235,7 +235,7 @@ namespace DravoTec.NetIEClient.Adornments
 			bool	fBottom	= !( ( nOffsetMin & DrawOption.Bottom ) == 0 );
 			int		nWidth	= s1.Width;
 			int		nHeight	= s1.Height;
-			int		nY		= state.Rows;
+			int		nY		= state.Y;
 
 			Rectangle	r		= new Rectangle( rc.Left, nY, nWidth, nHeight );
 			int			nMargin	= state.Margin;
@@ -310,7 +310,7 @@ namespace DravoTec.NetIEClient.Adornments
 		/// Paints one vertical side edge at its measured width and returns the piece height. Sides
 		/// flagged with Right sit to the left of rc.X. A zero or negative height paints nothing.
 		/// </summary>
-		int PreparePaintEnvironment( ref PaintInfo pi, ref Rectangle rc, 
+		int PaintSide( ref PaintInfo pi, ref Rectangle rc, 
 			int nInternalOffset, DrawOption nPlace, ref PainterState state )
 		{
 			Size		size	= m_painter.MeasureAdornment( nPlace );
@@ -527,7 +527,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 				case AdornmentItem.Border:
 					if ( ( m_curBorder.Flags & PainterFlags.InternalRect ) != 0 )
-						PrepareMask( ref rc );
+						ApplyClipRect( ref rc );
 
 					break;
 			}
@@ -535,7 +535,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		void IAdornment.GetInternalOffset( IAdornment adorn, DockArea ar, out int n, out int nEnd )
 		{
-			if ( AdornmentUtilities.IsTopOrLeft( ar ) )
+			if ( AdornmentUtilities.IsLeftOrRight( ar ) )
 			{
 				n		= m_curBorder.ShadowRect.Top;
 				nEnd	= m_curBorder.ShadowRect.Height;
@@ -596,7 +596,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 		/// <summary>
 		/// Order matters: the top run sets state.Margin before the sides are laid out, and the
-		/// bottom run needs state.Rows set to rc.Bottom. The side heights exclude the top offset
+		/// bottom run needs state.Y set to rc.Bottom. The side heights exclude the top offset
 		/// and the bottom corner heights.
 		/// </summary>
 		void DrawFrame( ref PaintInfo pi, ref Rectangle rc, ref PainterState state )
@@ -606,24 +606,24 @@ namespace DravoTec.NetIEClient.Adornments
 
 			int nTop;
 			int nCorner;
-			PreparePaintEnvironment( ref pi, ref rc, ref state, state.Corner1, state.Corner2, state.Corner3, out nTop, out nCorner );
+			PaintRun( ref pi, ref rc, ref state, state.TopLeft, state.Top, state.TopRight, out nTop, out nCorner );
 			state.Margin = Math.Max( nTop, nCorner );
 
 			r.X = rc.Left;
 			r.Y = rc.Top + nTop;
-			r.Height = rc.Height - ( nTop + m_painter.MeasureAdornment( state.Corner4 ).Height );
-			int nSide = PreparePaintEnvironment( ref pi, ref r, nTop, state.Corner7, ref state );
+			r.Height = rc.Height - ( nTop + m_painter.MeasureAdornment( state.BottomLeft ).Height );
+			int nSide = PaintSide( ref pi, ref r, nTop, state.Left, ref state );
 
 			r.X = rc.Right;
 			r.Y = rc.Top + nCorner;
-			r.Height = rc.Height - ( nCorner + m_painter.MeasureAdornment( state.Corner6 ).Height );
-			PreparePaintEnvironment( ref pi, ref r, nTop, state.Corner8, ref state );
+			r.Height = rc.Height - ( nCorner + m_painter.MeasureAdornment( state.BottomRight ).Height );
+			PaintSide( ref pi, ref r, nTop, state.Right, ref state );
 
 			nTop += nSide;
 			state.Columns = nTop;
-			state.Rows = rc.Bottom;
+			state.Y = rc.Bottom;
 
-			PreparePaintEnvironment( ref pi, ref rc, ref state, state.Corner4, state.Corner5, state.Corner6, out nTop, out nCorner );
+			PaintRun( ref pi, ref rc, ref state, state.BottomLeft, state.Bottom, state.BottomRight, out nTop, out nCorner );
 			state.Padding = Math.Max( nTop, nCorner );
 		}
 
@@ -719,17 +719,17 @@ namespace DravoTec.NetIEClient.Adornments
 			PainterState state	= new PainterState();
 			state.Alignment		= 0;
 			state.Columns		= 0;
-			state.Rows			= r.Top;
+			state.Y				= r.Top;
 			state.Foreground	= ainfo.clrBack;
 			state.Background	= ainfo.clrExternal;
-			state.Corner1		= DrawOption.TopLeft;
-			state.Corner2		= DrawOption.TopEdge;
-			state.Corner3		= DrawOption.TopRight;
-			state.Corner4		= DrawOption.BottomLeft;
-			state.Corner5		= DrawOption.BottomEdge;
-			state.Corner6		= DrawOption.BottomRight;
-			state.Corner7		= DrawOption.LeftEdge;
-			state.Corner8		= DrawOption.RightEdge;
+			state.TopLeft		= DrawOption.TopLeft;
+			state.Top		= DrawOption.TopEdge;
+			state.TopRight		= DrawOption.TopRight;
+			state.BottomLeft		= DrawOption.BottomLeft;
+			state.Bottom		= DrawOption.BottomEdge;
+			state.BottomRight		= DrawOption.BottomRight;
+			state.Left		= DrawOption.LeftEdge;
+			state.Right		= DrawOption.RightEdge;
 			DrawFrame( ref pi, ref r, ref state );
 
 			if ( fAll && ainfo.host != null && m_curBorder.Segments != null )
@@ -749,7 +749,7 @@ namespace DravoTec.NetIEClient.Adornments
 				int nPos;
 				Rectangle rExternal;
 
-				if ( AdornmentUtilities.IsTopOrLeft( area ) )
+				if ( AdornmentUtilities.IsLeftOrRight( area ) )
 				{
 					nSize = m_curBorder.Spacing;
 					// MaskExternal removes Spacing (or Offset) from rc and paints the removed
@@ -793,7 +793,7 @@ namespace DravoTec.NetIEClient.Adornments
 			Rectangle rBack = ainfo.rBack;
 			int nDelta;
 
-			if ( AdornmentUtilities.IsTopOrLeft( area ) )
+			if ( AdornmentUtilities.IsLeftOrRight( area ) )
 			{
 				if ( area == DockArea.Left )
 				{
@@ -853,7 +853,7 @@ namespace DravoTec.NetIEClient.Adornments
 
 			Rectangle r = rc;
 
-			if ( AdornmentUtilities.IsTopOrLeft( area ) )
+			if ( AdornmentUtilities.IsLeftOrRight( area ) )
 			{
 				if ( !ainfo.bNoAdornment )
 				{
@@ -968,17 +968,17 @@ namespace DravoTec.NetIEClient.Adornments
 				state.Alignment |= LayoutMode.Fill;
 
 			state.Columns		= 0;
-			state.Rows			= rc.Top;
+			state.Y				= rc.Top;
 			state.Foreground	= ainfo.clrBack;
 			state.Background	= ainfo.clrExternal;
-			state.Corner1		= DrawOption.StockTopLeft;
-			state.Corner2		= nTop;
-			state.Corner3		= DrawOption.StockTopRight;
-			state.Corner4		= DrawOption.StockBottomLeft;
-			state.Corner5		= nBottom;
-			state.Corner6		= DrawOption.StockBottomRight;
-			state.Corner7		= nLeft;
-			state.Corner8		= nRight;
+			state.TopLeft		= DrawOption.StockTopLeft;
+			state.Top		= nTop;
+			state.TopRight		= DrawOption.StockTopRight;
+			state.BottomLeft		= DrawOption.StockBottomLeft;
+			state.Bottom		= nBottom;
+			state.BottomRight		= DrawOption.StockBottomRight;
+			state.Left		= nLeft;
+			state.Right		= nRight;
 
 			if ( fFill )
 			{
@@ -993,7 +993,7 @@ namespace DravoTec.NetIEClient.Adornments
 			}
 
 			DrawFrame( ref pi, ref rc, ref state );
-			PrepareMask( ref rc );
+			ApplyClipRect( ref rc );
 		}
 
 		void RecalcOffset( ref Rectangle rc, ref Rectangle rClient, DockArea area )
@@ -1007,7 +1007,7 @@ namespace DravoTec.NetIEClient.Adornments
 			if ( fMaskExternal )
 				m_painter.TryApplyBounds( ref rc, true, m_curBorder );
 
-			if ( AdornmentUtilities.IsTopOrLeft( area ) )
+			if ( AdornmentUtilities.IsLeftOrRight( area ) )
 			{
 				nSize = fMaskExternal ? m_curBorder.Spacing : m_curBorder.ShadowRect.Width;
 
@@ -1041,7 +1041,7 @@ namespace DravoTec.NetIEClient.Adornments
 			}
 		}
 
-		void PrepareMask( ref Rectangle rc )
+		void ApplyClipRect( ref Rectangle rc )
 		{
 			IAdornment adornment = m_painter.Adornment;
 

@@ -8,25 +8,25 @@ namespace DravoTec.NetIEClient.Adornments
   /// </summary>
   internal struct PainterState
   {
-    public int Rows;
+    public int Y;
 
     public int Columns;
 
-    public DrawOption Corner1;
+    public DrawOption TopLeft;
 
-    public DrawOption Corner2;
+    public DrawOption Top;
 
-    public DrawOption Corner3;
+    public DrawOption TopRight;
 
-    public DrawOption Corner4;
+    public DrawOption BottomLeft;
 
-    public DrawOption Corner5;
+    public DrawOption Bottom;
 
-    public DrawOption Corner6;
+    public DrawOption BottomRight;
 
-    public DrawOption Corner7;
+    public DrawOption Left;
 
-    public DrawOption Corner8;
+    public DrawOption Right;
 
     public LayoutMode Alignment;
 
