@@ -15,9 +15,9 @@ namespace DravoTec.NetIEClient.Adornments
         internal SpriteSheet normalLayer;
         internal SpriteSheet maskLayer;
         internal PainterFlags flags;
-        public BorderImagePainter(BorderPainter A_0) : base(A_0)
+        public BorderImagePainter(BorderPainter painter) : base(painter)
         {
-            this.painter = A_0;
+            this.painter = painter;
             this.normalLayer = this.painter.NormalSprite;
             this.maskLayer = this.painter.MaskSprite;
             this.flags = this.painter.Flags;
@@ -26,177 +26,161 @@ namespace DravoTec.NetIEClient.Adornments
                 this.SetSimpleBorder(this.painter.BorderStyle);
             }
         }
-        public override void Paint(IGraphicsEx A_0, DrawOption A_1, ref Rectangle A_2)
+        public override void Paint(IGraphicsEx gx, DrawOption option, ref Rectangle rc)
         {
-            BitmapFrame v;
-            BitmapFrame v2;
-            v = this.normalLayer.GetFrame(A_1);
-            v2 = this.maskLayer.GetFrame(A_1);
+            BitmapFrame normal;
+            BitmapFrame mask;
+            normal = this.normalLayer.GetFrame(option);
+            mask = this.maskLayer.GetFrame(option);
             // The mask layer is drawn first and without a null check, so the normal layer always
             // lands above the tint.
-            A_0.DrawImage(v2.Image, A_2, v2.Bounds.X, v2.Bounds.Y, v2.Bounds.Width, v2.Bounds.Height, GraphicsUnit.Pixel, TintAttributes);
-            if (v.Image != null)
+            gx.DrawImage(mask.Image, rc, mask.Bounds.X, mask.Bounds.Y, mask.Bounds.Width, mask.Bounds.Height, GraphicsUnit.Pixel, TintAttributes);
+            if (normal.Image != null)
             {
-                A_0.DrawImage(v.Image, A_2, v.Bounds.X, v.Bounds.Y, v.Bounds.Width, v.Bounds.Height, GraphicsUnit.Pixel, null);
+                gx.DrawImage(normal.Image, rc, normal.Bounds.X, normal.Bounds.Y, normal.Bounds.Width, normal.Bounds.Height, GraphicsUnit.Pixel, null);
             }
         }
 
-        public override void PaintEdge(IGraphicsEx A_0, DrawOption A_1, ref Rectangle A_2, int A_3, bool A_4)
+        public override void PaintEdge(IGraphicsEx gx, DrawOption option, ref Rectangle rc, int step, bool horizontal)
         {
-            BitmapFrame v;
-            BitmapFrame v2;
-            Rectangle v3;
-            Rectangle v4;
-            int v5;
-            int v6;
-            int v7;
-            int v8;
-            int v9;
-            int v10;
-            int v11;
-            int v12;
-            bool v13;
-            int v14;
-            int v15;
-            int v16;
-            Rectangle v17;
-            v = this.normalLayer.GetFrame(A_1);
-            v2 = this.maskLayer.GetFrame(A_1);
-            v3 = v.Bounds;
-            v4 = v2.Bounds;
-            v5 = v4.X;
-            v6 = v4.Y;
-            v7 = v4.Width;
-            v8 = v4.Height;
-            v9 = v3.X;
-            v10 = v3.Y;
-            v11 = v3.Width;
-            v12 = v3.Height;
-            v13 = false;
+            BitmapFrame normal;
+            BitmapFrame mask;
+            Rectangle normalBounds;
+            Rectangle maskBounds;
+            bool tileMask;
+            int x;
+            int y;
+            int last;
+            Rectangle tile;
+            normal = this.normalLayer.GetFrame(option);
+            mask = this.maskLayer.GetFrame(option);
+            normalBounds = normal.Bounds;
+            maskBounds = mask.Bounds;
+            tileMask = false;
             // With MaskScale set and a nonzero tile step, the mask is tiled below instead of
             // stretched once here.
-            if ((this.flags & PainterFlags.MaskScale) != 0 && A_3 != 0)
+            if ((this.flags & PainterFlags.MaskScale) != 0 && step != 0)
             {
-                v13 = true;
+                tileMask = true;
             }
-            else if (A_4)
+            else if (horizontal)
             {
                 // Horizontal edges skip one source pixel at each end of the frame, so a
                 // 10-pixel-wide frame stretches only columns 1 to 8 and avoids sampling the
                 // neighbouring sprite.
-                A_0.DrawImage(v2.Image, A_2, v5 + 1, v6, v7 - 2, v8, GraphicsUnit.Pixel, TintAttributes);
+                gx.DrawImage(mask.Image, rc, maskBounds.X + 1, maskBounds.Y, maskBounds.Width - 2, maskBounds.Height, GraphicsUnit.Pixel, TintAttributes);
             }
             else
             {
                 // Vertical edges skip one source row at the top and bottom in the same way.
-                A_0.DrawImage(v2.Image, A_2, v5, v6 + 1, v7, v8 - 2, GraphicsUnit.Pixel, TintAttributes);
+                gx.DrawImage(mask.Image, rc, maskBounds.X, maskBounds.Y + 1, maskBounds.Width, maskBounds.Height - 2, GraphicsUnit.Pixel, TintAttributes);
             }
 
             // A zero step means stretch: the normal layer is stretched with the same one-pixel
             // trim, and no tiling happens.
-            if (A_3 == 0)
+            if (step == 0)
             {
-                if (v.Image == null)
+                if (normal.Image == null)
                 {
                     return;
                 }
-                if (A_4)
+                if (horizontal)
                 {
-                    A_0.DrawImage(v.Image, A_2, v9 + 1, v10, v11 - 2, v12, GraphicsUnit.Pixel, null);
+                    gx.DrawImage(normal.Image, rc, normalBounds.X + 1, normalBounds.Y, normalBounds.Width - 2, normalBounds.Height, GraphicsUnit.Pixel, null);
                 }
                 else
                 {
-                    A_0.DrawImage(v.Image, A_2, v9, v10 + 1, v11, v12 - 2, GraphicsUnit.Pixel, null);
+                    gx.DrawImage(normal.Image, rc, normalBounds.X, normalBounds.Y + 1, normalBounds.Width, normalBounds.Height - 2, GraphicsUnit.Pixel, null);
                 }
                 return;
             }
 
             // Tiling starts at the top-left of the edge; each tile keeps the normal frame's size,
             // and only the axis being tiled advances.
-            v14 = A_2.Left;
-            v15 = A_2.Top;
-            v17 = new Rectangle(v14, v15, v3.Width, v3.Height);
-            if (A_4)
+            x = rc.Left;
+            y = rc.Top;
+            tile = new Rectangle(x, y, normalBounds.Width, normalBounds.Height);
+            if (horizontal)
             {
-                if (v13)
+                if (tileMask)
                 {
                     // Whole tiles are drawn while one still fits. For a 25-pixel edge and an
                     // 8-pixel mask tile, three whole tiles cover 24 pixels and a 1-pixel partial
                     // tile follows.
-                    v16 = A_2.Right - v7;
-                    while (v14 <= v16)
+                    last = rc.Right - maskBounds.Width;
+                    while (x <= last)
                     {
-                        A_0.DrawImage(v2.Image, v17, v5, v6, v7, v8, GraphicsUnit.Pixel, TintAttributes);
-                        v17.X += v7;
-                        v14 += v7;
+                        gx.DrawImage(mask.Image, tile, maskBounds.X, maskBounds.Y, maskBounds.Width, maskBounds.Height, GraphicsUnit.Pixel, TintAttributes);
+                        tile.X += maskBounds.Width;
+                        x += maskBounds.Width;
                     }
-                    if (v14 < A_2.Right)
+                    if (x < rc.Right)
                     {
                         // The last tile is clipped in both destination and source, so the image is
                         // cropped rather than squeezed.
-                        v17.Width = A_2.Right - v14;
-                        A_0.DrawImage(v2.Image, v17, v5, v6, v17.Width, v8, GraphicsUnit.Pixel, TintAttributes);
+                        tile.Width = rc.Right - x;
+                        gx.DrawImage(mask.Image, tile, maskBounds.X, maskBounds.Y, tile.Width, maskBounds.Height, GraphicsUnit.Pixel, TintAttributes);
                     }
                     // The position resets so the normal layer tiles again from the same starting
                     // point over the mask.
-                    v14 = A_2.Left;
-                    v17 = new Rectangle(v14, v15, v3.Width, v3.Height);
+                    x = rc.Left;
+                    tile = new Rectangle(x, y, normalBounds.Width, normalBounds.Height);
                 }
-                if (v.Image == null)
+                if (normal.Image == null)
                 {
                     return;
                 }
                 // A frame width of zero or less would keep this loop from advancing.
-                v16 = A_2.Right - v11;
-                while (v14 <= v16)
+                last = rc.Right - normalBounds.Width;
+                while (x <= last)
                 {
-                    A_0.DrawImage(v.Image, v17, v9, v10, v11, v12, GraphicsUnit.Pixel, null);
-                    v17.X += v11;
-                    v14 += v11;
+                    gx.DrawImage(normal.Image, tile, normalBounds.X, normalBounds.Y, normalBounds.Width, normalBounds.Height, GraphicsUnit.Pixel, null);
+                    tile.X += normalBounds.Width;
+                    x += normalBounds.Width;
                 }
-                if (v14 < A_2.Right)
+                if (x < rc.Right)
                 {
-                    v17.Width = A_2.Right - v14;
-                    A_0.DrawImage(v.Image, v17, v9, v10, v17.Width, v12, GraphicsUnit.Pixel, null);
+                    tile.Width = rc.Right - x;
+                    gx.DrawImage(normal.Image, tile, normalBounds.X, normalBounds.Y, tile.Width, normalBounds.Height, GraphicsUnit.Pixel, null);
                 }
             }
             else
             {
-                if (v13)
+                if (tileMask)
                 {
                     // Vertical counterpart of the mask tiling: rows advance by the mask height,
                     // and the remainder is cropped.
-                    v16 = A_2.Bottom - v8;
-                    while (v15 <= v16)
+                    last = rc.Bottom - maskBounds.Height;
+                    while (y <= last)
                     {
-                        A_0.DrawImage(v2.Image, v17, v5, v6, v7, v8, GraphicsUnit.Pixel, TintAttributes);
-                        v17.Y += v8;
-                        v15 += v8;
+                        gx.DrawImage(mask.Image, tile, maskBounds.X, maskBounds.Y, maskBounds.Width, maskBounds.Height, GraphicsUnit.Pixel, TintAttributes);
+                        tile.Y += maskBounds.Height;
+                        y += maskBounds.Height;
                     }
-                    if (v15 < A_2.Bottom)
+                    if (y < rc.Bottom)
                     {
-                        v17.Height = A_2.Bottom - v15;
-                        A_0.DrawImage(v2.Image, v17, v5, v6, v7, v17.Height, GraphicsUnit.Pixel, TintAttributes);
+                        tile.Height = rc.Bottom - y;
+                        gx.DrawImage(mask.Image, tile, maskBounds.X, maskBounds.Y, maskBounds.Width, tile.Height, GraphicsUnit.Pixel, TintAttributes);
                     }
-                    v15 = A_2.Top;
-                    v17 = new Rectangle(v14, v15, v3.Width, v3.Height);
+                    y = rc.Top;
+                    tile = new Rectangle(x, y, normalBounds.Width, normalBounds.Height);
                 }
-                if (v.Image == null)
+                if (normal.Image == null)
                 {
                     return;
                 }
                 // A frame height of zero or less would keep this loop from advancing.
-                v16 = A_2.Bottom - v12;
-                while (v15 <= v16)
+                last = rc.Bottom - normalBounds.Height;
+                while (y <= last)
                 {
-                    A_0.DrawImage(v.Image, v17, v3.X, v3.Y, v3.Width, v3.Height, GraphicsUnit.Pixel, null);
-                    v17.Y += v12;
-                    v15 += v12;
+                    gx.DrawImage(normal.Image, tile, normalBounds.X, normalBounds.Y, normalBounds.Width, normalBounds.Height, GraphicsUnit.Pixel, null);
+                    tile.Y += normalBounds.Height;
+                    y += normalBounds.Height;
                 }
-                if (v15 < A_2.Bottom)
+                if (y < rc.Bottom)
                 {
-                    v17.Height = A_2.Bottom - v15;
-                    A_0.DrawImage(v.Image, v17, v3.X, v3.Y, v11, v17.Height, GraphicsUnit.Pixel, null);
+                    tile.Height = rc.Bottom - y;
+                    gx.DrawImage(normal.Image, tile, normalBounds.X, normalBounds.Y, normalBounds.Width, tile.Height, GraphicsUnit.Pixel, null);
                 }
             }
         }
@@ -205,124 +189,124 @@ namespace DravoTec.NetIEClient.Adornments
         /// left and up by its own size, so a point on the right or bottom edge becomes the corner's
         /// outer edge.
         /// </summary>
-        private void DrawCorner(IGraphicsEx A_0, DrawOption A_1, Point A_2, ImageAttributes A_3)
+        private void DrawCorner(IGraphicsEx gx, DrawOption option, Point pt, ImageAttributes attributes)
         {
-            BitmapFrame v;
-            Rectangle v2;
-            Rectangle v3;
-            v = this.maskLayer.GetFrame(A_1);
-            v2 = v.Bounds;
-            if ((A_1 & DrawOption.Right) != 0)
+            BitmapFrame mask;
+            Rectangle bounds;
+            Rectangle rc;
+            mask = this.maskLayer.GetFrame(option);
+            bounds = mask.Bounds;
+            if ((option & DrawOption.Right) != 0)
             {
-                A_2.X -= v2.Width;
+                pt.X -= bounds.Width;
             }
-            if ((A_1 & DrawOption.Bottom) != 0)
+            if ((option & DrawOption.Bottom) != 0)
             {
-                A_2.Y -= v2.Height;
+                pt.Y -= bounds.Height;
             }
-            v3 = new Rectangle(A_2, v2.Size);
-            A_0.DrawImage(v.Image, v3, v2.X, v2.Y, v2.Width, v2.Height, GraphicsUnit.Pixel, A_3);
+            rc = new Rectangle(pt, bounds.Size);
+            gx.DrawImage(mask.Image, rc, bounds.X, bounds.Y, bounds.Width, bounds.Height, GraphicsUnit.Pixel, attributes);
         }
         /// <summary>
         /// Places the four corners at the outer rectangle's extremes with one shared tint, disposed
         /// after the last draw.
         /// </summary>
-        public override void Render(ref PaintInfo A_0, ref Rectangle A_1)
+        public override void Render(ref PaintInfo pi, ref Rectangle rc)
         {
-            ImageAttributes v;
-            IGraphicsEx v2;
-            v = BorderPainterBase.CreateTintAttributes(A_0.adornmentInfo.clrExternal);
-            v2 = A_0.gx;
-            this.DrawCorner(v2, DrawOption.OuterTopLeft, new Point(0, 0), v);
-            this.DrawCorner(v2, DrawOption.OuterTopRight, new Point(A_1.Right, 0), v);
-            this.DrawCorner(v2, DrawOption.OuterBottomLeft, new Point(0, A_1.Bottom), v);
-            this.DrawCorner(v2, DrawOption.OuterBottomRight, new Point(A_1.Right, A_1.Bottom), v);
-            v.Dispose();
+            ImageAttributes attributes;
+            IGraphicsEx gx;
+            attributes = BorderPainterBase.CreateTintAttributes(pi.adornmentInfo.clrExternal);
+            gx = pi.gx;
+            this.DrawCorner(gx, DrawOption.OuterTopLeft, new Point(0, 0), attributes);
+            this.DrawCorner(gx, DrawOption.OuterTopRight, new Point(rc.Right, 0), attributes);
+            this.DrawCorner(gx, DrawOption.OuterBottomLeft, new Point(0, rc.Bottom), attributes);
+            this.DrawCorner(gx, DrawOption.OuterBottomRight, new Point(rc.Right, rc.Bottom), attributes);
+            attributes.Dispose();
         }
         /// <summary>
         /// When the base class does not handle the bounds, the rectangle shrinks by the measured
         /// edge sizes. For example, a 6-pixel top and 4-pixel bottom reduce the height by 10.
         /// </summary>
-        public override bool TryApplyBounds(ref Rectangle A_0, bool A_1, PainterBase A_2)
+        public override bool TryApplyBounds(ref Rectangle rc, bool adjust, PainterBase border)
         {
-            Size v;
-            Size v2;
-            Size v3;
-            Size v4;
-            if (base.TryApplyBounds(ref A_0, A_1, A_2))
+            Size top;
+            Size bottom;
+            Size left;
+            Size right;
+            if (base.TryApplyBounds(ref rc, adjust, border))
             {
                 return true;
             }
-            v = this.MeasureAdornment(DrawOption.Top);
-            v2 = this.MeasureAdornment(DrawOption.Bottom);
-            v3 = this.MeasureAdornment(DrawOption.Left);
-            v4 = this.MeasureAdornment(DrawOption.Right);
-            A_0.Y += v.Height;
-            A_0.Height -= v.Height + v2.Height;
-            A_0.X += v3.Width;
-            A_0.Width -= v3.Width + v4.Width;
+            top = this.MeasureAdornment(DrawOption.Top);
+            bottom = this.MeasureAdornment(DrawOption.Bottom);
+            left = this.MeasureAdornment(DrawOption.Left);
+            right = this.MeasureAdornment(DrawOption.Right);
+            rc.Y += top.Height;
+            rc.Height -= top.Height + bottom.Height;
+            rc.X += left.Width;
+            rc.Width -= left.Width + right.Width;
             return true;
         }
-        public override Size MeasureAdornment(DrawOption A_0)
+        public override Size MeasureAdornment(DrawOption option)
         {
-            SpriteSheet v;
-            BitmapFrame v2;
-            DrawOption v3;
-            DrawOption v4;
-            Size v5;
-            Size v6;
+            SpriteSheet layer;
+            BitmapFrame frame;
+            DrawOption first;
+            DrawOption second;
+            Size firstSize;
+            Size secondSize;
             // The normal layer supplies sizes unless it is empty, in which case the mask layer
             // does.
             if (this.normalLayer.IsEmpty)
             {
-                v = this.maskLayer;
+                layer = this.maskLayer;
             }
             else
             {
-                v = this.normalLayer;
+                layer = this.normalLayer;
             }
             // An option with a frame index in its low bits, outside PlaceMask, measures that
             // frame directly and falls back to the mask frame when the chosen layer has no image;
             // a bare side bit such as Top goes on to the switch.
-            if ((A_0 & ~DrawOption.PlaceMask) != 0)
+            if ((option & ~DrawOption.PlaceMask) != 0)
             {
-                v2 = v.GetFrame(A_0);
-                if (v2.Image == null)
+                frame = layer.GetFrame(option);
+                if (frame.Image == null)
                 {
-                    return this.maskLayer.GetFrame(A_0).Bounds.Size;
+                    return this.maskLayer.GetFrame(option).Bounds.Size;
                 }
-                return v.GetFrame(A_0).Bounds.Size;
+                return frame.Bounds.Size;
             }
-            switch (A_0)
+            switch (option)
             {
                 case DrawOption.Top:
-                    v3 = DrawOption.TopLeft;
-                    v4 = DrawOption.TopRight;
+                    first = DrawOption.TopLeft;
+                    second = DrawOption.TopRight;
                     break;
                 case DrawOption.Middle:
-                    v3 = DrawOption.LeftEdge;
-                    v4 = DrawOption.RightEdge;
+                    first = DrawOption.LeftEdge;
+                    second = DrawOption.RightEdge;
                     break;
                 case DrawOption.Bottom:
-                    v3 = DrawOption.BottomLeft;
-                    v4 = DrawOption.BottomRight;
+                    first = DrawOption.BottomLeft;
+                    second = DrawOption.BottomRight;
                     break;
                 case DrawOption.Left:
-                    v3 = DrawOption.TopLeft;
-                    v4 = DrawOption.BottomLeft;
+                    first = DrawOption.TopLeft;
+                    second = DrawOption.BottomLeft;
                     break;
                 case DrawOption.Right:
-                    v3 = DrawOption.TopRight;
-                    v4 = DrawOption.BottomRight;
+                    first = DrawOption.TopRight;
+                    second = DrawOption.BottomRight;
                     break;
                 default:
                     return new Size(0, 0);
             }
             // An edge size is the larger of its two neighbouring corner frames in each dimension,
             // so insets cover the bigger corner.
-            v5 = v.GetFrame(v3).Bounds.Size;
-            v6 = v.GetFrame(v4).Bounds.Size;
-            return new Size(Math.Max(v5.Width, v6.Width), Math.Max(v5.Height, v6.Height));
+            firstSize = layer.GetFrame(first).Bounds.Size;
+            secondSize = layer.GetFrame(second).Bounds.Size;
+            return new Size(Math.Max(firstSize.Width, secondSize.Width), Math.Max(firstSize.Height, secondSize.Height));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Drawing;
 using System.Drawing.Imaging;
 
@@ -14,14 +13,14 @@ namespace DravoTec.NetIEClient.Adornments
 		internal Bitmap Border, Mask;
 		internal Rectangle[] Regions;
 
-		public BorderImageSet (IImageLoader arg1, string arg2)
+		public BorderImageSet (IImageLoader loader, string variant)
 		{
-			Border = (Bitmap) arg1.GetImage (String.Format ("ImgBorder{0}.bmp", arg2));
+			Border = (Bitmap) loader.GetImage (String.Format ("ImgBorder{0}.bmp", variant));
 
-			Mask = (Bitmap) arg1.GetImage (String.Format ("ImgMask{0}.bmp", arg2));
+			Mask = (Bitmap) loader.GetImage (String.Format ("ImgMask{0}.bmp", variant));
 			Mask.MakeTransparent (Color.Black);
 
-			Regions = SpriteSheet.ReadFrames (arg1);
+			Regions = SpriteSheet.ReadFrames (loader);
 		}
 	}
 
@@ -30,10 +29,10 @@ namespace DravoTec.NetIEClient.Adornments
 		internal Rectangle Bounds;
 		internal Bitmap Image;
 
-		public BitmapFrame (Rectangle arg1, Bitmap arg2)
+		public BitmapFrame (Rectangle bounds, Bitmap image)
 		{
-			Bounds = arg1;
-			Image = arg2;
+			Bounds = bounds;
+			Image = image;
 		}
 	}
 	
@@ -43,27 +42,26 @@ namespace DravoTec.NetIEClient.Adornments
 		private static BorderImageSet roundStock, squareStock;
 
 		/// <summary>
-		/// arg3 supplies the description and images; arg4 and arg5 name the entry.
+		/// loader supplies the description and images; entry names the description, or name does
+		/// when entry is null.
 		/// </summary>
-		public BorderPainter (IImageLoader arg1, IImageLoader arg2, IImageLoader arg3, string arg4, string arg5, Bitmap arg6) : base ()
+		public BorderPainter (IImageLoader layers, IImageLoader other, IImageLoader loader, string name, string entry, Bitmap image) : base ()
 		{
-			CultureInfo ci = CultureInfo.InvariantCulture;
-
-			Load (arg3, arg4, arg5);
+			Load (loader, name, entry);
 
 			if ((this.Flags & PainterFlags.InternalRectObj) != 0)
 			{
 				// Built-in rectangle borders get the same added flag bits as stock image borders.
-				this.Flags |= (PainterFlags) 0x3000000;
+				this.Flags |= PainterFlags.InternalRect | PainterFlags.InternalRectExtra;
 			}
-			else if ((this.Flags & (PainterFlags) 0x50) != 0)
+			else if ((this.Flags & (PainterFlags.RoundedRectStock | PainterFlags.SquareRectStock)) != 0)
 			{
 				BorderImageSet img;
 
 				// Stock images are reloaded on every construction of a painter that uses them.
 				LoadStockImages ();
 
-				this.Flags |= (PainterFlags) 0x3000000;
+				this.Flags |= PainterFlags.InternalRect | PainterFlags.InternalRectExtra;
 
 				if ((this.Flags & PainterFlags.RoundedRectStock) != 0)
 					img = roundStock;
@@ -99,29 +97,29 @@ namespace DravoTec.NetIEClient.Adornments
 				StretchEdge (DrawOption.BottomEdge);
 		}
 
-		private void StretchEdge (DrawOption arg1)
+		private void StretchEdge (DrawOption option)
 		{
-			NormalSprite.BuildImage (arg1, true);
+			NormalSprite.BuildImage (option, true);
 			// The mask is stretched only when MaskScale is set; otherwise it keeps the original
 			// frame.
 			if ((Flags & PainterFlags.MaskScale) != 0)
-				MaskSprite.BuildImage (arg1, true);
+				MaskSprite.BuildImage (option, true);
 		}
 
-		protected override void LoadImages (IImageLoader arg1)
+		protected override void LoadImages (IImageLoader loader)
 		{
-			Bitmap imgBorder = (Bitmap)arg1.GetImage ("ImgBorder.bmp");
-			Bitmap imgMask = (Bitmap)arg1.GetImage ("ImgMask.bmp");
+			Bitmap imgBorder = (Bitmap)loader.GetImage ("ImgBorder.bmp");
+			Bitmap imgMask = (Bitmap)loader.GetImage ("ImgMask.bmp");
 			imgMask.MakeTransparent (Color.Black);
 
 			// A sheet without a frame list becomes an empty sheet; the mask then reuses a copy of
 			// the normal frames.
-			NormalSprite = SpriteSheet.LoadSprite (arg1, imgBorder);
+			NormalSprite = SpriteSheet.LoadSprite (loader, imgBorder);
 
 			if (NormalSprite == null)
 				NormalSprite = new SpriteSheet ();
 
-			MaskSprite = SpriteSheet.LoadSprite (arg1, imgMask);
+			MaskSprite = SpriteSheet.LoadSprite (loader, imgMask);
 
 			if (MaskSprite == null)
 				MaskSprite = new SpriteSheet (NormalSprite, imgMask);
@@ -157,7 +155,7 @@ namespace DravoTec.NetIEClient.Adornments
 			// An explicit color from the description overrides the renderer's base color; a
 			// role-only entry leaves it unchanged.
 			if (!this.SolidColor.IsEmpty)
-				((BorderPainterBase) renderer).BaseColor = this.SolidColor;
+				renderer.BaseColor = this.SolidColor;
 
 			return renderer;
 		}

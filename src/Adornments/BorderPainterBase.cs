@@ -18,14 +18,14 @@ namespace DravoTec.NetIEClient.Adornments
 		internal IFrameAmbient Ambient;
 		PainterBase painter;
 
-		public abstract void Paint(IGraphicsEx A_0, DrawOption A_1, ref Rectangle A_2);
-		public abstract void PaintEdge(IGraphicsEx A_0, DrawOption A_1, ref Rectangle A_2, int A_3, bool A_4);
-		public abstract Size MeasureAdornment(DrawOption A_0);
-		public abstract void Render(ref PaintInfo A_0, ref Rectangle A_1);
+		public abstract void Paint(IGraphicsEx gx, DrawOption option, ref Rectangle rc);
+		public abstract void PaintEdge(IGraphicsEx gx, DrawOption option, ref Rectangle rc, int step, bool horizontal);
+		public abstract Size MeasureAdornment(DrawOption option);
+		public abstract void Render(ref PaintInfo pi, ref Rectangle rc);
 
-		public BorderPainterBase(PainterBase A_0)
+		public BorderPainterBase(PainterBase painter)
 		{
-			this.painter = A_0;
+			this.painter = painter;
 		}
 
 		public virtual void ReleaseTintAttributes()
@@ -37,53 +37,53 @@ namespace DravoTec.NetIEClient.Adornments
 			}
 		}
 
-		public void SetSimpleBorder(SimpleBorderType A_0)
+		public void SetSimpleBorder(SimpleBorderType type)
 		{
-			this.Adornment = new SimpleBorder(A_0);
+			this.Adornment = new SimpleBorder(type);
 		}
 
 		internal void AdjustForBorders(
-			ref Rectangle A_0,
-			PainterBase A_1
+			ref Rectangle rc,
+			PainterBase border
 		)
 		{
 			int sizeDif;
-			if( A_1.Padding.Left > 0 )
+			if( border.Padding.Left > 0 )
 			{
-				Size boundSize = this.MeasureAdornment( DrawOption.TopLeft );
-				int measuredHeight = A_0.Height - boundSize.Height;
+				Size firstSize = this.MeasureAdornment( DrawOption.TopLeft );
+				int remaining = rc.Height - firstSize.Height;
 
-				Size significantSize = this.MeasureAdornment( DrawOption.BottomLeft );
-				sizeDif = measuredHeight - significantSize.Height;
+				Size lastSize = this.MeasureAdornment( DrawOption.BottomLeft );
+				sizeDif = remaining - lastSize.Height;
 				// Trims the height so the space between the two corner pieces is a whole multiple
 				// of Padding.Left. Example: 100 left after the corners with Padding.Left 16
 				// removes 4.
-				A_0.Height -= sizeDif % A_1.Padding.Left;
+				rc.Height -= sizeDif % border.Padding.Left;
 			}
 
-			if( A_1.Padding.Top > 0 )
+			if( border.Padding.Top > 0 )
 			{
-				Size boundSize = this.MeasureAdornment( DrawOption.TopLeft );
-				int measuredHeight = A_0.Width - boundSize.Width;
+				Size firstSize = this.MeasureAdornment( DrawOption.TopLeft );
+				int remaining = rc.Width - firstSize.Width;
 
-				Size significantSize = this.MeasureAdornment( DrawOption.TopRight );
-				sizeDif = measuredHeight - significantSize.Width;
-				// The same trim for width, using the top and top-right corner sizes and
+				Size lastSize = this.MeasureAdornment( DrawOption.TopRight );
+				sizeDif = remaining - lastSize.Width;
+				// The same trim for width, using the top-left and top-right corner sizes and
 				// Padding.Top as the step.
-				A_0.Width -= sizeDif % A_1.Padding.Top;
+				rc.Width -= sizeDif % border.Padding.Top;
 			}
 		}
 
 		internal Rectangle InsetRectangle(
-			ref Rectangle A_0,
-			ref Rectangle A_1
+			ref Rectangle rc,
+			ref Rectangle inset
 		)
 		{
 			return new Rectangle(
-				A_0.Left + A_1.Left,
-				A_0.Top + A_1.Top,
-				A_0.Width - ( A_1.Left + A_1.Width ),
-				A_0.Height - ( A_1.Top + A_1.Height )
+				rc.Left + inset.Left,
+				rc.Top + inset.Top,
+				rc.Width - ( inset.Left + inset.Width ),
+				rc.Height - ( inset.Top + inset.Height )
 			);
 		}
 
@@ -91,12 +91,12 @@ namespace DravoTec.NetIEClient.Adornments
 		/// Returns null, not an empty array, when the spec array is null or has no entries, so
 		/// callers must check for null.
 		/// </summary>
-		internal Rectangle[] ComputeSegmentBounds( BorderSpec[] A_0, Rectangle A_1 )
+		internal Rectangle[] ComputeSegmentBounds( BorderSpec[] specs, Rectangle rc )
 		{
-			if( A_0 == null )
+			if( specs == null )
 				return null;
 
-			int mergableCount = A_0.Length;
+			int mergableCount = specs.Length;
 			if( mergableCount == 0 )
 				return null;
 
@@ -106,52 +106,52 @@ namespace DravoTec.NetIEClient.Adornments
 			{
 				// With FromLeft set, X is an offset from the frame's left edge; otherwise the piece
 				// is anchored to the right edge and its X field is used as the width.
-				if( ( A_0[i].Sources & SourceFlags.FromLeft ) != 0 )
+				if( ( specs[i].Sources & SourceFlags.FromLeft ) != 0 )
 				{
-					mergableBounds[i].X = A_0[i].X + A_1.X;
-					if( ( A_0[i].Sources & SourceFlags.StretchWidth ) != 0 )
-						mergableBounds[i].Width = A_1.Right - A_0[i].Width - mergableBounds[i].X;
+					mergableBounds[i].X = specs[i].X + rc.X;
+					if( ( specs[i].Sources & SourceFlags.StretchWidth ) != 0 )
+						mergableBounds[i].Width = rc.Right - specs[i].Width - mergableBounds[i].X;
 					else
-						mergableBounds[i].Width = A_0[i].Width;
+						mergableBounds[i].Width = specs[i].Width;
 				}
 				else
 				{
-					mergableBounds[i].X = A_1.Right - A_0[i].Width - A_0[i].X;
-					mergableBounds[i].Width = A_0[i].X;
+					mergableBounds[i].X = rc.Right - specs[i].Width - specs[i].X;
+					mergableBounds[i].Width = specs[i].X;
 				}
 
 				// The vertical placement mirrors the horizontal one: FromTop measures from the top
 				// and StretchHeight stretches toward the bottom, otherwise the piece is anchored to the
 				// bottom.
-				if( ( A_0[i].Sources & SourceFlags.FromTop ) != 0 )
+				if( ( specs[i].Sources & SourceFlags.FromTop ) != 0 )
 				{
-					mergableBounds[i].Y = A_0[i].Y + A_1.Y;
-					if( ( A_0[i].Sources & SourceFlags.StretchHeight ) != 0 )
-						mergableBounds[i].Height = A_1.Bottom - A_0[i].Height - mergableBounds[i].Y;
+					mergableBounds[i].Y = specs[i].Y + rc.Y;
+					if( ( specs[i].Sources & SourceFlags.StretchHeight ) != 0 )
+						mergableBounds[i].Height = rc.Bottom - specs[i].Height - mergableBounds[i].Y;
 					else
-						mergableBounds[i].Height = A_0[i].Height;
+						mergableBounds[i].Height = specs[i].Height;
 				}
 				else
 				{
-					mergableBounds[i].Y = A_1.Bottom - A_0[i].Height - A_0[i].Y;
-					mergableBounds[i].Height = A_0[i].Y;
+					mergableBounds[i].Y = rc.Bottom - specs[i].Height - specs[i].Y;
+					mergableBounds[i].Height = specs[i].Y;
 				}
 			}
 
 			return mergableBounds;
 		}
 
-		internal static ImageAttributes CreateTintAttributes( Color A_0 )
+		internal static ImageAttributes CreateTintAttributes( Color color )
 		{
 			ImageAttributes attr = new ImageAttributes();
 			ColorMatrix matrix = new ColorMatrix();
 
 			// A diagonal matrix scales each channel, including alpha, by the colour's share of
 			// 255, so white leaves the image unchanged.
-			matrix.Matrix00 = A_0.R / 255.0f;
-			matrix.Matrix11 = A_0.G / 255.0f;
-			matrix.Matrix22 = A_0.B / 255.0f;
-			matrix.Matrix33 = A_0.A / 255.0f;
+			matrix.Matrix00 = color.R / 255.0f;
+			matrix.Matrix11 = color.G / 255.0f;
+			matrix.Matrix22 = color.B / 255.0f;
+			matrix.Matrix33 = color.A / 255.0f;
 
 			// Mirrored tile wrap keeps edge pixels from blending with transparent samples, or with
 			// the opposite edge, when segments are stretched.
@@ -162,20 +162,20 @@ namespace DravoTec.NetIEClient.Adornments
 		}
 
 		internal void UpdateColor(
-			PainterBase A_0,
-			Color A_1
+			PainterBase border,
+			Color colorExternal
 		)
 		{
 			Color finalColor;
 
-			if( ( A_0 != null ) && ( ( A_0.Flags & PainterFlags.MaskExternal ) != 0 ) )
-				finalColor = A_1;
+			if( ( border != null ) && ( ( border.Flags & PainterFlags.MaskExternal ) != 0 ) )
+				finalColor = colorExternal;
 			else
 			{
 				// An empty base colour means the colour is taken from the ambient by the painter's
 				// role.
-				if( ( A_0 != null ) && ( this.Ambient != null ) && this.BaseColor.IsEmpty )
-					finalColor = this.Ambient.GetElementColor( A_0.ColorRole );
+				if( ( border != null ) && ( this.Ambient != null ) && this.BaseColor.IsEmpty )
+					finalColor = this.Ambient.GetElementColor( border.ColorRole );
 				else
 					finalColor = this.BaseColor;
 			}
@@ -196,20 +196,20 @@ namespace DravoTec.NetIEClient.Adornments
 		}
 
 		public virtual bool TryApplyBounds(
-			ref Rectangle A_0,
-			bool A_1,
-			PainterBase A_2
+			ref Rectangle rc,
+			bool adjust,
+			PainterBase border
 		)
 		{
-			if( A_1 )
-				this.AdjustForBorders( ref A_0, A_2 );
+			if( adjust )
+				this.AdjustForBorders( ref rc, border );
 
 			// A zero-width inner rectangle means there is no inset, and the rectangle stays as it
 			// is apart from any border trimming.
-			if( A_2.InnerRect.Width == 0 )
+			if( border.InnerRect.Width == 0 )
 				return false;
 
-			A_0 = this.InsetRectangle( ref A_0, ref A_2.InnerRect );
+			rc = this.InsetRectangle( ref rc, ref border.InnerRect );
 
 			return true;
 		}
@@ -237,38 +237,38 @@ namespace DravoTec.NetIEClient.Adornments
 		}
 
 		void IBorderPainter.DrawCorner(
-			Graphics A_0,
-			Point A_1,
-			ContentAlignment A_2
+			Graphics g,
+			Point pt,
+			ContentAlignment align
 		)
 		{
-			DrawOption elem = this.GetDrawOption( A_2 );
+			DrawOption elem = this.GetDrawOption( align );
 
-			Rectangle dummyRec = new Rectangle( A_1, this.MeasureAdornment( elem ) );
-			this.Paint( new GraphicsEx( A_0 ), elem, ref dummyRec );
+			Rectangle dummyRec = new Rectangle( pt, this.MeasureAdornment( elem ) );
+			this.Paint( new GraphicsEx( g ), elem, ref dummyRec );
 		}
 
 		void IBorderPainter.DrawMiddle(
-			Graphics A_0,
-			Rectangle A_1,
-			ContentAlignment A_2
+			Graphics g,
+			Rectangle rc,
+			ContentAlignment align
 		)
 		{
 			// Top and bottom edges run horizontally, so they are passed as inversed.
-			bool inversed = ( A_2 == ContentAlignment.TopCenter ) || ( A_2 == ContentAlignment.BottomCenter );
-			this.PaintEdge( new GraphicsEx(A_0), this.GetDrawOption( A_2 ), ref A_1, 1, inversed );
+			bool inversed = ( align == ContentAlignment.TopCenter ) || ( align == ContentAlignment.BottomCenter );
+			this.PaintEdge( new GraphicsEx(g), this.GetDrawOption( align ), ref rc, 1, inversed );
 		}
 
 		Size IBorderPainter.GetSize(
-			ContentAlignment A_0
+			ContentAlignment align
 		)
 		{
-			return this.MeasureAdornment( this.GetDrawOption( A_0 ) );
+			return this.MeasureAdornment( this.GetDrawOption( align ) );
 		}
 
-		private DrawOption GetDrawOption( ContentAlignment A_0 )
+		private DrawOption GetDrawOption( ContentAlignment align )
 		{
-			switch( A_0 )
+			switch( align )
 			{
 				case ContentAlignment.MiddleLeft:   return DrawOption.LeftEdge;
 				case ContentAlignment.MiddleRight:  return DrawOption.RightEdge;

@@ -31,18 +31,18 @@ namespace DravoTec.NetIEClient.Adornments
 		public PainterBase ()
 		{
 			// Default color role used when the description sets no BorderColor entry.
-			ColorRole = (ElementColor) 3;
+			ColorRole = ElementColor.Shaded;
 		}
 
 		/// <summary>
 		/// Reads four counts in x, y, width, height order.
 		/// </summary>
-		internal static Rectangle ReadRectangle (IImageLoader arg1)
+		internal static Rectangle ReadRectangle (IImageLoader loader)
 		{
-			int x = arg1.ReadShort ();
-			int y = arg1.ReadShort ();
-			int w = arg1.ReadShort ();
-			int h = arg1.ReadShort ();
+			int x = loader.ReadShort ();
+			int y = loader.ReadShort ();
+			int w = loader.ReadShort ();
+			int h = loader.ReadShort ();
 			return new Rectangle (x, y, w, h);
 		}
 
@@ -50,86 +50,86 @@ namespace DravoTec.NetIEClient.Adornments
 		/// Accepts "a,r,g,b" or "r,g,b"; the three-part form is opaque. Empty or null input gives
 		/// Transparent, any other part count gives Empty.
 		/// </summary>
-		internal static Color ParseColor (string arg2)
+		internal static Color ParseColor (string text)
 		{
-			if (arg2 == null || arg2.Length == 0)
+			if (text == null || text.Length == 0)
 				return Color.Transparent;
 
-			string[] v = arg2.Split (',');
+			string[] parts = text.Split (',');
 
-			if (v.Length == 4)
-				return Color.FromArgb (int.Parse (v[0]), int.Parse (v[1]), int.Parse (v[2]), int.Parse (v[3]));
+			if (parts.Length == 4)
+				return Color.FromArgb (int.Parse (parts[0]), int.Parse (parts[1]), int.Parse (parts[2]), int.Parse (parts[3]));
 
-			if (v.Length == 3)
-				return Color.FromArgb (int.Parse (v[0]), int.Parse (v[1]), int.Parse (v[2]));
+			if (parts.Length == 3)
+				return Color.FromArgb (int.Parse (parts[0]), int.Parse (parts[1]), int.Parse (parts[2]));
 
 			return Color.Empty;
 		}
 
-		internal static Color ReadColor (IImageLoader arg1)
+		internal static Color ReadColor (IImageLoader loader)
 		{
-			return ParseColor (arg1.ReadString ());
+			return ParseColor (loader.ReadString ());
 		}
 
 		/// <summary>
 		/// A zero count returns null rather than an empty array. Each cell takes five counts:
 		/// sources, x, y, width, height.
 		/// </summary>
-		internal static BorderSpec[] ReadCells (IImageLoader arg1)
+		internal static BorderSpec[] ReadCells (IImageLoader loader)
 		{
-			int i = arg1.ReadShort ();
+			int count = loader.ReadShort ();
 
-			if (i == 0)
+			if (count == 0)
 				return null;
 
-			BorderSpec[] cells = new BorderSpec[i];
+			BorderSpec[] cells = new BorderSpec[count];
 
-			for (int j = 0; j < i; j++)
+			for (int i = 0; i < count; i++)
 			{
-				cells[j].Sources = (SourceFlags) arg1.ReadShort ();
-				cells[j].X = arg1.ReadShort ();
-				cells[j].Y = arg1.ReadShort ();
-				cells[j].Width = arg1.ReadShort ();
-				cells[j].Height = arg1.ReadShort ();
+				cells[i].Sources = (SourceFlags) loader.ReadShort ();
+				cells[i].X = loader.ReadShort ();
+				cells[i].Y = loader.ReadShort ();
+				cells[i].Width = loader.ReadShort ();
+				cells[i].Height = loader.ReadShort ();
 			}
 
 			return cells;
 		}
 
-		private static Enum ReadEnum (IImageLoader arg1, Type arg2)
+		private static Enum ReadEnum (IImageLoader loader, Type type)
 		{
-			string s = arg1.ReadString ();
+			string s = loader.ReadString ();
 
-			return (Enum) Enum.Parse (arg2, s, true);
+			return (Enum) Enum.Parse (type, s, true);
 		}
 
 		/// <summary>
 		/// Returns without reading anything when the loader is null or the description entry is
 		/// absent, leaving the fields at their defaults.
 		/// </summary>
-		protected void Load (IImageLoader arg1, string arg2, string arg3)
+		protected void Load (IImageLoader loader, string name, string entry)
 		{
-			if (arg1 == null)
+			if (loader == null)
 				return;
 
-			// With no explicit entry name, resolves one from arg2 with a ".txt" extension.
-			if (arg3 == null)
-				arg3 = arg1.Resolve (null, arg2, ".txt", LoadOptions.Quiet);
+			// With no explicit entry name, resolves one from name with a ".txt" extension.
+			if (entry == null)
+				entry = loader.Resolve (null, name, ".txt", LoadOptions.Quiet);
 
-			if (!arg1.Contains (arg3))
+			if (!loader.Contains (entry))
 				return;
 
-			Flags = (PainterFlags) ReadEnum (arg1, typeof (PainterFlags));
+			Flags = (PainterFlags) ReadEnum (loader, typeof (PainterFlags));
 
 			// The border style token appears only when this flag is set; ReadFlags skips the same
 			// token.
 			if ((Flags & PainterFlags.InternalRectObj) != 0)
-				BorderStyle = (SimpleBorderType) ReadEnum (arg1, typeof (SimpleBorderType));
+				BorderStyle = (SimpleBorderType) ReadEnum (loader, typeof (SimpleBorderType));
 
 			if ((Flags & PainterFlags.BorderColor) != 0)
 			{
 				// A comma marks an explicit color; otherwise the token names an ElementColor role.
-				string s = arg1.ReadString ();
+				string s = loader.ReadString ();
 
 				if (s.IndexOf (',') != -1)
 					SolidColor = ParseColor (s);
@@ -139,48 +139,48 @@ namespace DravoTec.NetIEClient.Adornments
 
 			// From here on the order of reads defines the file format; reordering any line shifts
 			// every later field.
-			FileName = arg1.ReadString ();
-			Label = arg1.ReadString ();
+			FileName = loader.ReadString ();
+			Label = loader.ReadString ();
 			
-			OuterRect = ReadRectangle (arg1);
-			InnerRect = ReadRectangle (arg1);
-			BorderRect = ReadRectangle (arg1);
-			Padding = ReadRectangle (arg1);
-			ShadowRect = ReadRectangle (arg1);
-			Spacing = arg1.ReadShort ();
-			FillRect = ReadRectangle (arg1);
-			Offset = arg1.ReadShort ();
-			BackRect = ReadRectangle (arg1);
-			ForeRect = ReadRectangle (arg1);
-			Cells = ReadCells (arg1);
-			ClipRect = ReadRectangle (arg1);
+			OuterRect = ReadRectangle (loader);
+			InnerRect = ReadRectangle (loader);
+			BorderRect = ReadRectangle (loader);
+			Padding = ReadRectangle (loader);
+			ShadowRect = ReadRectangle (loader);
+			Spacing = loader.ReadShort ();
+			FillRect = ReadRectangle (loader);
+			Offset = loader.ReadShort ();
+			BackRect = ReadRectangle (loader);
+			ForeRect = ReadRectangle (loader);
+			Cells = ReadCells (loader);
+			ClipRect = ReadRectangle (loader);
 
 			// A zero segment count leaves Segments null.
-			int n = arg1.ReadShort ();
+			int n = loader.ReadShort ();
 
 			if (n != 0)
 			{
 				this.Segments = new AdornmentDrawer[n];
 
 				for (int i = 0; i < this.Segments.Length; i++)
-					Segments[i] = new AdornmentDrawer (arg1);
+					Segments[i] = new AdornmentDrawer (loader);
 			}
 
 			// Gradient entries come after the segments and only when this flag is set.
 			if ((Flags & PainterFlags.GradientList) != 0)
 			{
-				GradientMode = (LinearGradientMode) ReadEnum (arg1, typeof (LinearGradientMode));
-				GradientColor = (ElementColor) ReadEnum (arg1, typeof (ElementColor));
+				GradientMode = (LinearGradientMode) ReadEnum (loader, typeof (LinearGradientMode));
+				GradientColor = (ElementColor) ReadEnum (loader, typeof (ElementColor));
 
-				SecondaryCells = ReadCells (arg1);
+				SecondaryCells = ReadCells (loader);
 			}
 
 			// Images are read before Reset so subclasses can consume the remaining entries.
-			LoadImages (arg1);
-			arg1.Reset ();
+			LoadImages (loader);
+			loader.Reset ();
 		}
 
-		protected virtual void LoadImages (IImageLoader arg1)
+		protected virtual void LoadImages (IImageLoader loader)
 		{
 		}
 
@@ -188,19 +188,19 @@ namespace DravoTec.NetIEClient.Adornments
 		/// Reads only the leading flags token, consuming the optional border style token, then
 		/// resets the loader. Returns 0 when the entry is missing.
 		/// </summary>
-		public static PainterFlags ReadFlags (IImageLoader arg1, string arg2, out string arg3)
+		public static PainterFlags ReadFlags (IImageLoader loader, string entry, out string segments)
 		{
 			PainterFlags flags = 0;
-			arg3 = null;
+			segments = null;
 
-			if (arg1.Contains (arg2))
+			if (loader.Contains (entry))
 			{
-				flags = (PainterFlags) ReadEnum (arg1, typeof (PainterFlags));
+				flags = (PainterFlags) ReadEnum (loader, typeof (PainterFlags));
 
 				if ((flags & PainterFlags.InternalRectObj) != 0)
-					arg1.ReadString ();
+					loader.ReadString ();
 
-				arg1.Reset ();
+				loader.Reset ();
 			}
 
 			return flags;

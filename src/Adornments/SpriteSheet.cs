@@ -1,27 +1,25 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 
 namespace DravoTec.NetIEClient.Adornments
 {
-	[DefaultMember ("Item")]
 	internal sealed class SpriteSheet
 	{
 		private Rectangle[] frames;
 		private Bitmap[] images;
 		private Bitmap image, stockImage;
 
-		private SpriteSheet (Rectangle[] arg1, Bitmap arg2)
+		private SpriteSheet (Rectangle[] frames, Bitmap image)
 		{
-			frames = arg1;
-			image = stockImage = arg2;
+			this.frames = frames;
+			this.image = this.stockImage = image;
 		}
 
 		public SpriteSheet ()
 		{
 		}
 
-		public SpriteSheet (SpriteSheet arg1, Bitmap arg2) : this ((Rectangle[]) arg1.frames.Clone (), arg2)
+		public SpriteSheet (SpriteSheet sheet, Bitmap image) : this ((Rectangle[]) sheet.frames.Clone (), image)
 		{
 		}
 
@@ -30,32 +28,32 @@ namespace DravoTec.NetIEClient.Adornments
 		/// target index, and skipped slots are filled with Rectangle.Empty. Slots after the last
 		/// entry stay empty by default.
 		/// </summary>
-		public static Rectangle[] ReadFrames (IImageLoader arg1)
+		public static Rectangle[] ReadFrames (IImageLoader loader)
 		{
 			Rectangle[] rc = null;
-			int i, j, k, l;
+			int i, j, count, entries;
 
-			k = arg1.ReadShort ();
+			count = loader.ReadShort ();
 
-			if (k != -1)
+			if (count != -1)
 			{
-				rc = new Rectangle[k];
+				rc = new Rectangle[count];
 
-				l = arg1.ReadShort ();
+				entries = loader.ReadShort ();
 
-				for (i = j = 0; i < l; i++)
+				for (i = j = 0; i < entries; i++)
 				{
-					int index = arg1.ReadShort ();
+					int index = loader.ReadShort ();
 
 					for (; j < index; j++)
 					{
 						rc[j] = Rectangle.Empty;
 					}
 
-					int x = arg1.ReadShort ();
-					int y = arg1.ReadShort ();
-					int w = arg1.ReadShort ();
-					int h = arg1.ReadShort ();
+					int x = loader.ReadShort ();
+					int y = loader.ReadShort ();
+					int w = loader.ReadShort ();
+					int h = loader.ReadShort ();
 
 					rc[j++] = new Rectangle (x, y, w, h);
 				}
@@ -64,14 +62,14 @@ namespace DravoTec.NetIEClient.Adornments
 			return rc;
 		}
 
-		public static SpriteSheet LoadSprite (IImageLoader arg1, Bitmap arg2)
+		public static SpriteSheet LoadSprite (IImageLoader loader, Bitmap image)
 		{
-			Rectangle[] rcs = ReadFrames (arg1);
+			Rectangle[] rcs = ReadFrames (loader);
 
 			if (rcs == null)
 				return null;
 
-			return new SpriteSheet (rcs, arg2);
+			return new SpriteSheet (rcs, image);
 		}
 
 		public bool IsEmpty
@@ -86,22 +84,22 @@ namespace DravoTec.NetIEClient.Adornments
 		/// Builds a 23-slot table: custom frames first, stock regions from index 15. Either list
 		/// must fit its range or Array.Copy throws.
 		/// </summary>
-		public void Apply (BorderImageSet arg1, bool arg2)
+		public void Apply (BorderImageSet stock, bool mask)
 		{
 			Rectangle[] rs = new Rectangle [23];
 			Array.Copy (this.frames, 0, rs, 0, this.frames.Length);
-			Array.Copy (arg1.Regions, 0, rs, 15, arg1.Regions.Length);
-			this.stockImage = arg2 ? arg1.Mask : arg1.Border;
+			Array.Copy (stock.Regions, 0, rs, 15, stock.Regions.Length);
+			this.stockImage = mask ? stock.Mask : stock.Border;
 			this.frames = rs;
 		}
 
-		public BitmapFrame GetFrame (DrawOption arg1)
+		public BitmapFrame GetFrame (DrawOption option)
 		{
 			Bitmap bmp;
 			int i;
 
 			// The low five bits select the frame; higher bits are modifiers.
-			i = (int)arg1 & 0x1F;
+			i = (int)(option & DrawOption.FrameMask);
 
 			if (frames == null || i >= frames.Length)
 				return new BitmapFrame (Rectangle.Empty, null);
@@ -109,7 +107,7 @@ namespace DravoTec.NetIEClient.Adornments
 			// Once any frame has been built, per-frame bitmaps replace the shared sheet images.
 			if (this.images != null)
 				bmp = this.images[i];
-			else if ((arg1 & DrawOption.Stock) != 0)
+			else if ((option & DrawOption.Stock) != 0)
 				bmp = stockImage;
 			else
 				bmp = image;
@@ -118,16 +116,16 @@ namespace DravoTec.NetIEClient.Adornments
 		}
 
 		/// <summary>
-		/// Copies the source rectangle repeatedly along x (arg4 true) or y until the target is
+		/// Copies the source rectangle repeatedly along x (horizontal set) or y until the target is
 		/// covered; the last tile is clipped only because the target is narrower, so a tile
 		/// overflowing the target would throw.
 		/// </summary>
-		private void CopyTiles (Bitmap arg1, Rectangle arg2, Bitmap arg3, bool arg4)
+		private void CopyTiles (Bitmap source, Rectangle bounds, Bitmap target, bool horizontal)
 		{
-			int width = arg2.Width;
-			int height = arg2.Height;
-			int left = arg2.X;
-			int top = arg2.Y;
+			int width = bounds.Width;
+			int height = bounds.Height;
+			int left = bounds.X;
+			int top = bounds.Y;
 			int i = 0, j = 0;
 
 			do
@@ -135,48 +133,48 @@ namespace DravoTec.NetIEClient.Adornments
 				for (int k = 0; k < width; k++)
 					for (int l = 0; l < height; l++)
 					{
-						Color c = arg1.GetPixel (k + left, l + top);
+						Color c = source.GetPixel (k + left, l + top);
 
-						arg3.SetPixel (i + k, j + l, c);
+						target.SetPixel (i + k, j + l, c);
 					}
 
-				if (arg4)
+				if (horizontal)
 					i += width;
 				else
 					j += height;
 			}
-			while (arg4 ? i < arg3.Width : j < arg3.Height);
+			while (horizontal ? i < target.Width : j < target.Height);
 		}
 
 		/// <summary>
 		/// Returns false only for a stretch request on a frame that is neither horizontal nor
 		/// vertical; a missing image counts as success.
 		/// </summary>
-		public bool BuildImage (DrawOption arg1, bool arg2)
+		public bool BuildImage (DrawOption option, bool stretch)
 		{
-			BitmapFrame i = GetFrame (arg1);
+			BitmapFrame frame = GetFrame (option);
 
-			if (i.Image == null)
+			if (frame.Image == null)
 				return true;
 
-			Size s0 = i.Bounds.Size;
-			Size s1 = s0;
+			Size size = frame.Bounds.Size;
+			Size tile = size;
 
-			if (arg2)
+			if (stretch)
 			{
 				int extent = 200;
 
-				if ((arg1 & DrawOption.Horizontal) != 0)
-					s0.Width = extent + s1.Width - extent % s1.Width;
-				else if ((arg1 & DrawOption.Vertical) != 0)
-					s0.Height = extent + s1.Height - extent % s1.Height;
+				if ((option & DrawOption.Horizontal) != 0)
+					size.Width = extent + tile.Width - extent % tile.Width;
+				else if ((option & DrawOption.Vertical) != 0)
+					size.Height = extent + tile.Height - extent % tile.Height;
 				else
 					return false;
 			}
 
-			Bitmap b = new Bitmap (s0.Width, s0.Height);
+			Bitmap b = new Bitmap (size.Width, size.Height);
 
-			CopyTiles (i.Image, i.Bounds, b, ((arg1 & DrawOption.Horizontal) != 0));
+			CopyTiles (frame.Image, frame.Bounds, b, ((option & DrawOption.Horizontal) != 0));
 
 			if (this.images == null)
 			{
@@ -188,10 +186,10 @@ namespace DravoTec.NetIEClient.Adornments
 					this.images[j] = (j < 15 || j > 22) ? image : stockImage;
 			}
 
-			int z = (int)arg1 & 0x1F;
+			int z = (int)(option & DrawOption.FrameMask);
 
 			// The built frame now starts at the origin of its own bitmap.
-			frames[z] = new Rectangle (0, 0, s0.Width, s0.Height);
+			frames[z] = new Rectangle (0, 0, size.Width, size.Height);
 
 			this.images[z] = b;
 
