@@ -12,10 +12,7 @@ namespace DravoTec.NetIEClient.Adornments {
     /// relative to that namespace.
     /// </summary>
     public static string GetQualifiedResourceName(string typeString) {
-      ImageBorderType ibt = ImageBorderType.Embed;
-      Type adornmentNamespace = ibt.GetType();
-      string s = adornmentNamespace.Namespace + "." + typeString;
-      return s;
+      return typeof(ImageBorderType).Namespace + "." + typeString;
     }
 
     public static ResourceManager CreateResourceManager(string typeString) {

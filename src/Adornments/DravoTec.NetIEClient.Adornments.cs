@@ -75,21 +75,21 @@ namespace DravoTec.NetIEClient.Adornments
         private System.Resources.ResourceManager resourceManager;
         private ResourceSet resourceSet;
         private byte[] data;
-        private string assemblyName;
+        private string prefix;
 
-        public ResourceFileReader(string? asmName, string resName)
+        public ResourceFileReader(string? prefix, string resName)
         {
-            this.assemblyName = asmName;
-            if (this.assemblyName == null)
+            this.prefix = prefix;
+            if (this.prefix == null)
             {
-                // With no assembly name, resName is opened directly as a resources file instead of
+                // With no prefix, resName is opened directly as a resources file instead of
                 // going through a resource manager.
                 this.resourceSet = new ResourceSet(resName);
                 return;
             }
-            // The assembly name and resName are joined with no separator, so any separator must
+            // The prefix and resName are joined with no separator, so any separator must
             // already be in one of them.
-            this.resourceManager = AdornmentUtilities.CreateResourceManager(this.assemblyName + resName);
+            this.resourceManager = AdornmentUtilities.CreateResourceManager(this.prefix + resName);
             // Only the invariant-culture set is used, so every lookup returns the same resources
             // whatever the current UI culture is. The two true arguments let the set be loaded if
             // it isn't already, and fall back to parent cultures.
@@ -188,7 +188,7 @@ namespace DravoTec.NetIEClient.Adornments
             // to the assembly.
             if (directory.StartsWith(@"..\"))
                 directory = directory.Substring(3);
-            return new ResourceFileReader(this.assemblyName, directory);
+            return new ResourceFileReader(this.prefix, directory);
         }
         #endregion
 

@@ -38,9 +38,8 @@ namespace DravoTec.NetIEClient.Adornments
 		static bool				s_fResources;
 
 		/// <summary>
-		/// Each entry first names its own type, then several indices are redirected to Arch, Solid
-		/// or Rounded so those variants load another type's images. Adding or reordering enum
-		/// values shifts these fixed indices.
+		/// Each entry first names its own type, then the variants that share a resource set are
+		/// redirected to Arch, Solid or Rounded so they load that type's images.
 		/// </summary>
 		static ImageBorder()
 		{
@@ -51,19 +50,19 @@ namespace DravoTec.NetIEClient.Adornments
 			for ( int i = 0; i < nCount; i++ )
 				m_infos[ i ].BorderType = ( ImageBorderType ) i;
 
-			m_infos[ 3 ].BorderType = ImageBorderType.Arch;
-			m_infos[ 4 ].BorderType = ImageBorderType.Arch;
-			m_infos[ 5 ].BorderType = ImageBorderType.Arch;
-			m_infos[ 7 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 8 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 9 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 10 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 11 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 12 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 13 ].BorderType = ImageBorderType.Solid;
-			m_infos[ 17 ].BorderType = ImageBorderType.Rounded;
-			m_infos[ 18 ].BorderType = ImageBorderType.Rounded;
-			m_infos[ 19 ].BorderType = ImageBorderType.Rounded;
+			m_infos[ ( int ) ImageBorderType.ArchThick ].BorderType = ImageBorderType.Arch;
+			m_infos[ ( int ) ImageBorderType.ArchStroke ].BorderType = ImageBorderType.Arch;
+			m_infos[ ( int ) ImageBorderType.ArchStrokeThick ].BorderType = ImageBorderType.Arch;
+			m_infos[ ( int ) ImageBorderType.SolidRivet ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.SolidLines ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.SolidLinesRivet ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.Open ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.OpenRivet ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.OpenLines ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.OpenLinesRivet ].BorderType = ImageBorderType.Solid;
+			m_infos[ ( int ) ImageBorderType.RoundedCaption ].BorderType = ImageBorderType.Rounded;
+			m_infos[ ( int ) ImageBorderType.RoundedShadow ].BorderType = ImageBorderType.Rounded;
+			m_infos[ ( int ) ImageBorderType.RoundedCaptionShadow ].BorderType = ImageBorderType.Rounded;
 		}
 
 		public ImageBorder() : this( ImageBorderType.RoundedShadow ){}

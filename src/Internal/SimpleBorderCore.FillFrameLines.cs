@@ -15,18 +15,18 @@ namespace DravoTec.NetIEClient.Internal
       Brush brush2 = new SolidBrush(bottomRight);
       int x = r.X;
       int y = r.Y;
-      int num = r.Right - 1;
-      int num2 = r.Bottom - 1;
-      int num3 = r.Width - 1;
+      int right = r.Right - 1;
+      int bottom = r.Bottom - 1;
+      int width = r.Width - 1;
       int height = r.Height - 1;
 
       if ((flags & BorderCoreFlag.Rect) == BorderCoreFlag.Rect)
       {
         gx.FillRectangle(brush, x, y, 1, height);
-        gx.FillRectangle(brush, x, y, num3, 1);
-        gx.FillRectangle(brush2, num, y, 1, height);
+        gx.FillRectangle(brush, x, y, width, 1);
+        gx.FillRectangle(brush2, right, y, 1, height);
         // One pixel wider than the top line, so the bottom-right corner pixel is covered.
-        gx.FillRectangle(brush2, x, num2, num3 + 1, 1);
+        gx.FillRectangle(brush2, x, bottom, width + 1, 1);
       }
       else
       {
@@ -36,8 +36,8 @@ namespace DravoTec.NetIEClient.Internal
           if ((flags & BorderCoreFlag.Swap) != 0)
           {
             int temp = x;
-            x = num;
-            num = temp;
+            x = right;
+            right = temp;
           }
           gx.FillRectangle(brush, x, y, 1, height);
         }
@@ -46,10 +46,10 @@ namespace DravoTec.NetIEClient.Internal
           if ((flags & BorderCoreFlag.Swap) != 0)
           {
             int temp = y;
-            y = num2;
-            num2 = temp;
+            y = bottom;
+            bottom = temp;
           }
-          gx.FillRectangle(brush, x, y, num3, 1);
+          gx.FillRectangle(brush, x, y, width, 1);
         }
         // Flat types draw only their left and top lines, in line with CalcEdge not reserving the
         // other sides.
@@ -57,11 +57,11 @@ namespace DravoTec.NetIEClient.Internal
         {
           if ((flags & BorderCoreFlag.Right) != 0)
           {
-            gx.FillRectangle(brush2, num, y, 1, height);
+            gx.FillRectangle(brush2, right, y, 1, height);
           }
           if ((flags & BorderCoreFlag.Bottom) != 0)
           {
-            gx.FillRectangle(brush2, x, num2, num3 + 1, 1);
+            gx.FillRectangle(brush2, x, bottom, width + 1, 1);
           }
         }
       }

@@ -11,11 +11,11 @@ namespace DravoTec.NetIEClient.Internal
     /// </summary>
     private static void GetDarkShades(Color baseColor, out Color shadow, out Color darkShadow)
     {
-      int num3 = baseColor.R + 1;
-      int num4 = baseColor.G + 1;
-      int num5 = baseColor.B + 1;
-      shadow = Color.FromArgb(num3 * 3 / 4, num4 * 3 / 4, num5 * 3 / 4);
-      darkShadow = Color.FromArgb(num3 / 2, num4 / 2, num5 / 2);
+      int r = baseColor.R + 1;
+      int g = baseColor.G + 1;
+      int b = baseColor.B + 1;
+      shadow = Color.FromArgb(r * 3 / 4, g * 3 / 4, b * 3 / 4);
+      darkShadow = Color.FromArgb(r / 2, g / 2, b / 2);
     }
 
     /// <summary>
@@ -24,11 +24,11 @@ namespace DravoTec.NetIEClient.Internal
     /// </summary>
     private static void GetLightShades(Color baseColor, out Color highlight, out Color softHighlight)
     {
-      int num3 = baseColor.R;
-      int num4 = baseColor.G;
-      int num5 = baseColor.B;
-      highlight = Color.FromArgb(Math.Min(0xff, num3 + (num3 / 3)), Math.Min(0xff, num4 + (num4 / 3)), Math.Min(0xff, num5 + (num5 / 3)));
-      softHighlight = Color.FromArgb(Math.Min(0xff, num3 + (num3 / 7)), Math.Min(0xff, num4 + (num4 / 7)), Math.Min(0xff, num5 + (num5 / 7)));
+      int r = baseColor.R;
+      int g = baseColor.G;
+      int b = baseColor.B;
+      highlight = Color.FromArgb(Math.Min(0xff, r + (r / 3)), Math.Min(0xff, g + (g / 3)), Math.Min(0xff, b + (b / 3)));
+      softHighlight = Color.FromArgb(Math.Min(0xff, r + (r / 7)), Math.Min(0xff, g + (g / 7)), Math.Min(0xff, b + (b / 7)));
     }
 
     private static void GetShades(Color baseColor, out Color shadow, out Color darkShadow, out Color highlight, out Color softHighlight)
