@@ -121,8 +121,8 @@ namespace DravoTec.NetIEClient.Adornments
 				}
 
 				// The vertical placement mirrors the horizontal one: FromTop measures from the top
-				// and StretchHeight stretches toward the bottom, otherwise the piece is anchored to the
-				// bottom.
+				// and StretchHeight stretches toward the bottom, otherwise the piece is anchored to
+				// the bottom.
 				if( ( specs[i].Sources & SourceFlags.FromTop ) != 0 )
 				{
 					mergableBounds[i].Y = specs[i].Y + rc.Y;
